@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace I2.Loc
+{
+    public enum eLanguageDataFlags : int
+    {
+        DISABLED = 1,
+        KEEP_LOADED = 2,
+        NOT_LOADED = 4,
+    }
+}

@@ -1,0 +1,6 @@
+namespace Project.Model
+{
+    public class CogwheelRail : Obstacle
+    {
+    }
+}

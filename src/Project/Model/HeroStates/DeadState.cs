@@ -1,0 +1,6 @@
+namespace Project.Model.HeroStates
+{
+    public class DeadState : HeroState
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Project.Model
+{
+    public class Intent
+    {
+        public static int selectedUpgradeId = 0;
+    }
+}

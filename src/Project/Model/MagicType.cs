@@ -1,0 +1,11 @@
+namespace  Project.Model
+{
+    public enum MagicType
+    {
+        Breath,
+        WaterSpells,
+        Laser,
+        MagicRay,
+        FireMeteors,
+    }
+}

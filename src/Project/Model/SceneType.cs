@@ -1,0 +1,13 @@
+using UnityEngine;
+using  Project.Event;
+
+namespace  Project.Model
+{
+    public enum SceneType
+    {
+        GamePlay,
+        UpgradeSkill,
+        UpgradeDragon,
+        UpgradeBreath,
+    }
+}

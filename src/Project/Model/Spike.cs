@@ -1,0 +1,7 @@
+namespace Project.Model
+{
+    public class Spike : Obstacle
+    {
+
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Project.Presenter
+{
+    public class NoadsPresenter : MonoBehaviour
+    {
+        
+    }
+}

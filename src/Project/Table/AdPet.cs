@@ -1,0 +1,20 @@
+using SQLite4Unity3d;
+
+namespace Project.Table
+{
+	public class AdPet
+	{
+		#region プロパティ
+		[PrimaryKey, Unique, NotNull, AutoIncrement]
+		public int Id { get; set; }
+
+		public int Pet_Id { get; set; }
+
+		[NotNull]
+		public int Level { get; set; }
+
+		[NotNull]
+		public int Count { get; set; }
+		#endregion
+	}
+}
