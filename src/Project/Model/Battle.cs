@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Project.DataModel;
-using Project.View.Component;
-using Project.View.General.Components;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using  Project.Event;
 
 namespace  Project.Model
 {
