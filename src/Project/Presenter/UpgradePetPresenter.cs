@@ -5,6 +5,7 @@ using UnityEngine.UI;
 
 using UI = Project.UI;
 using Project.Model;
+using Project.View;
 
 namespace Project.Presenter {
     public class UpgradePetPresenter : MonoBehaviour {

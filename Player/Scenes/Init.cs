@@ -1,0 +1,46 @@
+// The Init scene as the editor lays it out: InitScene, and the SDK object with its tips panel, ad placeholders and channel buttons.
+using UnityEngine;
+using UnityEngine.UI;
+using B = Player.Build;
+
+namespace Player
+{
+    static class InitScene
+    {
+        public static void Build()
+        {
+            B.MainCamera();
+            Sdk();
+            B.Add<Project.Scene.InitScene>("InitScene");
+            B.Add<UmengAndroidLifeCycleCallBack>("UmengAndroidLifeCycleCallBack");
+        }
+
+        /// <summary>The SDK root: MarReceive joins it on Start and keeps it (and its children) across scene loads.</summary>
+        static void Sdk()
+        {
+            var canvas = B.Canvas("SDK");
+            var sdk = B.Add<SDK>(canvas.gameObject);
+            var tips = B.Obj("Tips", canvas.transform);
+            B.Add<Image>(tips);
+            B.Text("Text", tips.transform);
+            sdk.tips = tips;
+            sdk.banner_ = Placeholder("Banner", canvas.transform);
+            sdk.native_ = Placeholder("Native", canvas.transform);
+            sdk.inter_ = Placeholder("Inter", canvas.transform);
+            var more = B.Button("MoreGamesButton", canvas.transform);
+            var game = B.Add<openGame>(more.gameObject);
+            more.onClick.AddListener(game.Click_Game);
+            var impression = B.Add<Impression>(more.gameObject);
+            impression.sort = "MoreGames";
+            impression.position = "SDK";
+            B.Add<Contanct>(B.Button("ContactButton", canvas.transform).gameObject);
+        }
+
+        static GameObject Placeholder(string name, Transform parent)
+        {
+            var go = B.Obj(name, parent, false);
+            B.Add<Image>(go);
+            return go;
+        }
+    }
+}
