@@ -18,8 +18,8 @@ namespace Player
     {
         public const string VictoryPopup = "Popups/VictoryPopup";
         public const string DefeatPopup = "Popups/DefeatPopup";
-        public const int StageCount = 100;
-        const int DragonCount = 16, PetLevels = 10, EnemyLevels = 3, GroundCount = 4;
+        const int StageCount = 100, DragonCount = 16, PetLevels = 10, EnemyLevels = 3, GroundCount = 4;
+        static readonly Vector3 HeroMark = new Vector3(7.5f, 0f, 0f);
 
         public static void Register()
         {
@@ -59,7 +59,7 @@ namespace Player
                     EngineHost.RegisterPrefab(string.Format("Pets/{0}_Lv_{1}", label, level), () => Pet(p, l).gameObject);
                 }
             EngineHost.RegisterPrefab("Pets/CloneDragon", CloneDragon);
-            EngineHost.RegisterPrefab("SFXPlayer", () => B.Add<SFXPlayer>("SFXPlayer").gameObject);
+            EngineHost.RegisterPrefab("SFXPlayer", SFXPlayer);
             EngineHost.RegisterPrefab("EffectManager", EffectManager);
             EngineHost.RegisterPrefab(VictoryPopup, Victory);
             EngineHost.RegisterPrefab(DefeatPopup, Defeat);
@@ -138,13 +138,17 @@ namespace Player
                     B.Set(fireball, "projectileParticleOrigin", Particle("Projectile").gameObject);
                     B.Set(fireball, "muzzleParticleOrigin", Particle("Muzzle").gameObject);
                     B.Set(fireball, "impactParticleOrigin", Particle("Impact").gameObject);
+                    B.Set(fireball, "sfxClip", Clip("Fireball"));
                     return fireball;
                 case 1:
-                    return B.Add<SmallFireball>(go);
+                    var small = B.Add<SmallFireball>(go);
+                    B.Set(small, "sfxClip", Clip("SmallFireball"));
+                    return small;
                 default:
                     var electronic = B.Add<ElectronicFireball>(go);
                     B.Set(electronic, "trails", new System.Collections.Generic.List<GameObject>());
                     B.Set(electronic, "accuracy", 100f);
+                    B.Set(electronic, "sfxClip", Clip("ElectronicFireball"));
                     return electronic;
             }
         }
@@ -276,6 +280,7 @@ namespace Player
             var effect = B.Add<Effect>("DeadEffect");
             B.Set(effect, "origin", Particle("DeadParticle"));
             B.Set(effect, "duration", 1f);
+            B.Set(effect, "sfxClip", Clip("Dead"));
             return effect;
         }
 
@@ -340,8 +345,8 @@ namespace Player
 
         #region Map
         /// <summary>
-        /// A stage: a ground (15 x 15 tiles), walls, a rock, the hero's mark and enemy blocks. Stages 1-3 hold plain monsters; 4-9 bring
-        /// Dash, Clone, Boss, Shield, spikes and a cogwheel on rails; later stages take those kinds in turn, stronger as they go.
+        /// A stage: a ground (15 x 15 tiles), walls, a rock, the hero's mark and enemies. Stages 1-3 hold 2-4 plain monsters; 4-9 add
+        /// a Dash, Clone, Boss and Shield monster, spikes, a cogwheel on rails; later stages take those in turn, stronger as they go.
         /// </summary>
         static GameObject Stage(int n)
         {
@@ -354,20 +359,21 @@ namespace Player
             MapProps(go.transform, "Wall", new Vector3(7.5f, 0f, -8f), new Vector3(30f, 3f, 1f));
             MapProps(go.transform, "Wall", new Vector3(7.5f, 0f, 53f), new Vector3(30f, 3f, 1f));
             MapProps(go.transform, "Rock", new Vector3(0f, 0f, 8f), Vector3.one * 2f);
-            B.Obj("HeroMark", go.transform).AddComponent<Project.MapEditor.Hero>().transform.localPosition = new Vector3(7.5f, 0.5f, 0f);
+            B.Obj("HeroMark", go.transform).AddComponent<Project.MapEditor.Hero>().transform.localPosition = HeroMark + new Vector3(0f, 0.5f, 0f);
 
             int level = Math.Min(EnemyLevels, 1 + (n - 1) / 34);
             var monster = level == 1 ? EnemyType.Monster : EnemyType.Strong_Monster;
+            MapEnemy(go.transform, monster, level, -20f);
+            MapEnemy(go.transform, monster, level, 20f);
             if (n <= 3)
             {
-                MapEnemy(go.transform, monster, level, new Vector3(5.5f, 0f, 14f), new Vector2(n + 1, 1));
+                for (int i = 1; i < n; i++) MapEnemy(go.transform, monster, level, i == 1 ? -13f : 13f);
                 return go;
             }
-            MapEnemy(go.transform, monster, level, new Vector3(4.5f, 0f, 14f), new Vector2(2, 1));
             EnemyType[] kinds = { EnemyType.Dash_Monster, EnemyType.Clone_Monster, EnemyType.Boss_Monster, EnemyType.Shield_Monster };
             int kind = (n - 4) % (kinds.Length + 2);
             if (kind < kinds.Length)
-                MapEnemy(go.transform, kinds[kind], level, new Vector3(10.5f, 0f, 16f), Vector2.one);
+                MapEnemy(go.transform, kinds[kind], level, 13f);
             else if (kind == kinds.Length)
             {
                 MapObstacle(go.transform, ObstacleType.Spike, new Vector3(3f, 0.5f, 6f));
@@ -388,13 +394,17 @@ namespace Player
             props.transform.localScale = scale;
         }
 
-        static void MapEnemy(Transform stage, EnemyType type, int level, Vector3 position, Vector2 size)
+        /// <summary>
+        /// One enemy on the arc 19.8 from the hero's mark, at that angle off straight ahead: inside the hero's and the enemies'
+        /// 20 range, beyond the pets' 15 from the places pets take around the hero.
+        /// </summary>
+        static void MapEnemy(Transform stage, EnemyType type, int level, float angle)
         {
             var enemy = B.Add<Project.MapEditor.Enemy>("Enemy", stage);
-            enemy.transform.localPosition = position;
+            float rad = angle * Mathf.Deg2Rad;
+            enemy.transform.localPosition = HeroMark + new Vector3(Mathf.Sin(rad), 0f, Mathf.Cos(rad)) * 19.8f;
             B.Set(enemy, "type", type);
             B.Set(enemy, "level", level);
-            B.Set(enemy, "size", size);
         }
 
         static void MapObstacle(Transform stage, ObstacleType type, Vector3 position)
@@ -475,6 +485,19 @@ namespace Player
             return popup.gameObject;
         }
         #endregion
+
+        static GameObject SFXPlayer()
+        {
+            var player = B.Add<SFXPlayer>("SFXPlayer");
+            B.Set(player, "audioClips", new[] { Clip("Fireball"), Clip("SmallFireball"), Clip("ElectronicFireball"), Clip("Dead") });
+            return player.gameObject;
+        }
+
+        /// <summary>A silent quarter-second clip standing for a sound effect.</summary>
+        static AudioClip Clip(string name)
+        {
+            return AudioClip.Create(name, 11025, 1, 44100, false);
+        }
 
         static ParticleSystem Particle(string name)
         {

@@ -193,6 +193,7 @@ namespace Player
         /// <summary>The object's name, after the nearest panel, popup, view or button above it.</summary>
         static string Label(GameObject go)
         {
+            if (go.name == "Text" && go.transform.parent != null) return Name(go.transform.parent.gameObject) + "/Text";
             for (var t = go.transform.parent; t != null; t = t.parent)
             {
                 var name = Name(t.gameObject);

@@ -25,22 +25,22 @@ namespace Player
             var gold = GoldViewer(canvas);
             var pad = Pad(canvas);
             var alert = AdAlert(canvas, false);
-            var toggles = UpgradeToggles(canvas);
-            var start = StartView(canvas, gold, toggles, alert);
+            var start = StartView(canvas, gold, alert, out var toggles);
             var battle = BattleView(canvas, gold, pad);
             var option = OptionView(canvas, pad);
-            alert.transform.SetAsLastSibling();
 
             var scene = B.Add<Project.Scene.GamePlayScene>("GamePlayScene");
             B.Set(scene, "upgradeToggleGroup", toggles);
             B.Set(scene, "optionView", option);
             B.Set(scene, "startView", start);
             B.Set(scene, "battleView", battle);
-            B.Set(scene, "noadsPresenter", B.Add<NoadsPresenter>("NoadsPresenter", canvas));
+            var noads = B.Add<NoadsPresenter>("NoadsPresenter", canvas);
+            B.Add<AndroidCNHide>(B.Button("NoadsButton", noads.transform).gameObject);
+            B.Set(scene, "noadsPresenter", noads);
             B.Set(scene, "adAlertPopup", alert);
         }
 
-        static StartView StartView(Transform canvas, GoldViewer gold, UpgradeToggleGroup toggles, AdAlertPopup alert)
+        static StartView StartView(Transform canvas, GoldViewer gold, AdAlertPopup alert, out UpgradeToggleGroup toggles)
         {
             var view = B.Add<StartView>("StartView", canvas);
             Rect(view.gameObject);
@@ -64,7 +64,7 @@ namespace Player
             B.Set(guide, "guides", guides);
             B.Set(guide, "submitButton", B.Button("GuideSubmitButton", guide.transform));
 
-            toggles.transform.SetParent(panel.transform, false);
+            toggles = UpgradeToggles(panel.transform);
             B.Set(view, "goldViewer", gold);
             B.Set(view, "startPanel", panel);
             B.Set(view, "itemPanel", items);
@@ -74,34 +74,34 @@ namespace Player
             return view;
         }
 
-        /// <summary>The five upgrade tabs (battle, skill, dragon, pet, magic) with their lock overlays.</summary>
-        public static UpgradeToggleGroup UpgradeToggles(Transform parent)
+        /// <summary>The five upgrade tabs, Tab0 (battle) to Tab4 (magic), each wired to UpgradeToggle.OnDown, with the stage locks over them.</summary>
+        static UpgradeToggleGroup UpgradeToggles(Transform parent)
         {
             var group = B.Add<UpgradeToggleGroup>("UpgradeToggleGroup", parent);
-            string[] names = { "BattleToggle", "SkillToggle", "DragonToggle", "PetToggle", "MagicToggle" };
-            var toggles = new UpgradeToggle[names.Length];
-            for (int i = 0; i < names.Length; i++)
+            string[] labels = { "Battle", "Skill", "Dragon", "Pet", "Magic" };
+            var toggles = new UpgradeToggle[labels.Length];
+            for (int i = 0; i < labels.Length; i++)
             {
-                var button = B.Button(names[i], group.transform);
+                var button = B.Button("Tab" + i, group.transform);
+                button.GetComponentInChildren<Text>().text = labels[i];
                 var toggle = toggles[i] = B.Add<UpgradeToggle>(button.gameObject);
                 button.onClick.AddListener(toggle.OnDown);
-                B.Set(toggle, "selectedStateObj", B.Obj("Selected", button.transform));
-                var badge = B.Obj("Badge", button.transform);
-                B.Add<Image>(badge);
-                B.Add<UpdateViewer>(badge);
-                B.Set(toggle, "updateImage", badge);
+                B.Set(toggle, "selectedStateObj", B.Text("Selected", button.transform, "selected").gameObject);
+                var badge = B.Text("Badge", button.transform, "!");
+                B.Add<UpdateViewer>(badge.gameObject);
+                B.Set(toggle, "updateImage", badge.gameObject);
             }
             B.Set(group, "toggles", toggles);
-            var locks = B.Add<UnlockCtrl>("UnlockLayout", group.transform);
-            locks.toggle1 = B.Obj("Lock1", locks.transform);
-            locks.toggle2 = B.Obj("Lock2", locks.transform);
-            locks.toggle3 = B.Obj("Lock3", locks.transform);
-            locks.toggle4 = B.Obj("Lock4", locks.transform);
+            var locks = B.Add<UnlockCtrl>("TabLocks", group.transform);
+            locks.toggle1 = B.Text("Lock1", locks.transform, "Skill locked").gameObject;
+            locks.toggle2 = B.Text("Lock2", locks.transform, "Dragon locked").gameObject;
+            locks.toggle3 = B.Text("Lock3", locks.transform, "Pet locked").gameObject;
+            locks.toggle4 = B.Text("Lock4", locks.transform, "Magic locked").gameObject;
             B.Set(group, "unlockLayout", locks);
             return group;
         }
 
-        public static GoldViewer GoldViewer(Transform parent)
+        static GoldViewer GoldViewer(Transform parent)
         {
             var viewer = B.Add<GoldViewer>("GoldViewer", parent);
             Rect(viewer.gameObject);
@@ -111,7 +111,7 @@ namespace Player
             return viewer;
         }
 
-        public static AdAlertPopup AdAlert(Transform parent, bool active)
+        static AdAlertPopup AdAlert(Transform parent, bool active)
         {
             var button = B.Button("AdAlertPopup", parent);
             button.gameObject.SetActive(active);
@@ -179,6 +179,7 @@ namespace Player
             B.Set(popup, "restoreButton", restore);
             B.Set(popup, "retryButton", B.Button("OptionRetryButton", popup.transform));
             B.Set(popup, "tosButton", B.Button("TermsButton", popup.transform));
+            B.Add<FeedbackButton>(B.Button("FeedbackButton", popup.transform).gameObject);
 
             B.Set(view, "optionButton", B.Button("OptionButton", view.transform));
             B.Set(view, "optionPopup", popup);

@@ -24,9 +24,10 @@ namespace Player
             B.Add<Image>(tips);
             B.Text("Text", tips.transform);
             sdk.tips = tips;
-            sdk.banner_ = Placeholder("Banner", canvas.transform);
-            sdk.native_ = Placeholder("Native", canvas.transform);
-            sdk.inter_ = Placeholder("Inter", canvas.transform);
+            sdk.isAd = true;
+            sdk.banner_ = Placeholder("Banner", canvas.transform, "[banner ad]");
+            sdk.native_ = Placeholder("Native", canvas.transform, "[native ad]");
+            sdk.inter_ = Placeholder("Inter", canvas.transform, "[interstitial ad]");
             var more = B.Button("MoreGamesButton", canvas.transform);
             var game = B.Add<openGame>(more.gameObject);
             more.onClick.AddListener(game.Click_Game);
@@ -36,10 +37,11 @@ namespace Player
             B.Add<Contanct>(B.Button("ContactButton", canvas.transform).gameObject);
         }
 
-        static GameObject Placeholder(string name, Transform parent)
+        /// <summary>A debug-mode ad placeholder, hidden until the SDK shows it.</summary>
+        static GameObject Placeholder(string name, Transform parent, string text)
         {
-            var go = B.Obj(name, parent, false);
-            B.Add<Image>(go);
+            var go = B.Text(name, parent, text).gameObject;
+            go.SetActive(false);
             return go;
         }
     }

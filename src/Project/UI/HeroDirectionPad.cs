@@ -63,6 +63,7 @@ namespace Project.UI
         private void Update()
         {
             MultiTouchInput();
+            KeyInput();
 
         }
 

@@ -9,7 +9,6 @@ namespace UnityEngine
         public float fieldOfView = 60f;
         public float nearClipPlane = 0.3f;
         public float farClipPlane = 1000f;
-        float aspectSet;
 
         // The first enabled camera tagged MainCamera.
         public static Camera main
@@ -21,7 +20,7 @@ namespace UnityEngine
             }
         }
 
-        public float aspect { get { return aspectSet > 0f ? aspectSet : (float)Screen.width / Screen.height; } set { aspectSet = value; } }
+        public float aspect { get { return (float)Screen.width / Screen.height; } }
 
         // Pixels from the bottom-left of the screen; z is the depth in front of the camera.
         public Vector3 WorldToScreenPoint(Vector3 position)
@@ -59,8 +58,6 @@ namespace UnityEngine
 
         public void SetFloat(int nameID, float value) { floats[nameID] = value; }
         public void SetFloat(string name, float value) { SetFloat(Shader.PropertyToID(name), value); }
-        public float GetFloat(int nameID) { return floats.TryGetValue(nameID, out var v) ? v : 0f; }
-        public float GetFloat(string name) { return GetFloat(Shader.PropertyToID(name)); }
     }
 
     public class Renderer : Component
@@ -85,8 +82,6 @@ namespace UnityEngine
             set { sharedMaterial = value; instanced = true; }
         }
 
-        public bool isVisible { get { return visible; } }
-
         // The world box of a unit cube under this transform.
         public Bounds bounds
         {
@@ -105,8 +100,6 @@ namespace UnityEngine
     public sealed class Light : Behaviour
     {
         public float intensity = 1f;
-        public Color color = Color.white;
-        public float range = 10f;
     }
 
     // Keeps the state it was told to play; there is no animation to run.
@@ -134,20 +127,14 @@ namespace UnityEngine
         [SerializeField] MinMaxGradient startColor = Color.white;
         enum State { Stopped, Playing, Stopping }
         State state;
-        bool paused;
         float clock;
 
-        public bool isPlaying { get { return state != State.Stopped && !paused; } }
+        public bool isPlaying { get { return state != State.Stopped; } }
         public bool isStopped { get { return state == State.Stopped; } }
-        public bool isPaused { get { return paused; } }
-        public bool isEmitting { get { return state == State.Playing && !paused; } }
-        public float time { get { return clock; } }
         public MainModule main { get { return new MainModule(this); } }
 
         public void Play(bool withChildren = true) { Each(withChildren, ps => ps.PlaySelf()); }
-        public void Stop(bool withChildren = true) { Each(withChildren, ps => { if (ps.state == State.Playing) ps.Enter(State.Stopping); ps.paused = false; }); }
-        public void Pause(bool withChildren = true) { Each(withChildren, ps => { if (ps.state != State.Stopped) ps.paused = true; }); }
-        public void Clear(bool withChildren = true) { Each(withChildren, ps => { if (ps.state == State.Stopping) ps.Enter(State.Stopped); }); }
+        public void Stop(bool withChildren = true) { Each(withChildren, ps => { if (ps.state == State.Playing) ps.Enter(State.Stopping); }); }
 
         void Each(bool withChildren, Action<ParticleSystem> act)
         {
@@ -155,20 +142,16 @@ namespace UnityEngine
             else act(this);
         }
 
-        void PlaySelf()
-        {
-            if (paused) paused = false;
-            else if (state != State.Playing) Enter(State.Playing);
-        }
+        void PlaySelf() { if (state != State.Playing) Enter(State.Playing); }
 
         void Enter(State s) { state = s; clock = 0f; }
 
         void OnEnable() { if (playOnAwake) PlaySelf(); }
-        void OnDisable() { Enter(State.Stopped); paused = false; }
+        void OnDisable() { Enter(State.Stopped); }
 
         void Update()
         {
-            if (paused || state == State.Stopped) return;
+            if (state == State.Stopped) return;
             clock += Time.deltaTime;
             if (state == State.Playing && clock >= duration)
             {
@@ -185,7 +168,6 @@ namespace UnityEngine
 
             public float duration { get { return ps.duration; } set { ps.duration = value; } }
             public bool loop { get { return ps.looping; } set { ps.looping = value; } }
-            public bool playOnAwake { get { return ps.playOnAwake; } set { ps.playOnAwake = value; } }
             public MinMaxCurve startLifetime { get { return ps.startLifetime; } set { ps.startLifetime = value; } }
             public MinMaxGradient startColor { get { return ps.startColor; } set { ps.startColor = value; } }
         }
@@ -210,14 +192,13 @@ namespace UnityEngine
 
     public sealed class AudioClip : Object
     {
-        public int samples { get; private set; }
-        public int channels { get; private set; }
-        public int frequency { get; private set; }
+        int samples, frequency;
+
         public float length { get { return frequency > 0 ? (float)samples / frequency : 0f; } }
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
-            return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
+            return new AudioClip { name = name, samples = lengthSamples, frequency = frequency };
         }
     }
 
@@ -231,9 +212,7 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public float pitch = 1f;
         public bool loop;
-        public bool mute;
         public bool playOnAwake = true;
         bool playing;
         float startedAt, oneShotsEnd;
@@ -243,7 +222,7 @@ namespace UnityEngine
             get
             {
                 float now = Time.unscaledTime;
-                bool main = playing && clip != null && (loop || now - startedAt < clip.length / Math.Max(Math.Abs(pitch), 1E-06f));
+                bool main = playing && clip != null && (loop || now - startedAt < clip.length);
                 return main || now < oneShotsEnd;
             }
         }
@@ -258,8 +237,8 @@ namespace UnityEngine
 
     public class Texture : Object
     {
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
+        public int width { get; protected set; }
+        public int height { get; protected set; }
     }
 
     public sealed class Texture2D : Texture
