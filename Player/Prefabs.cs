@@ -131,6 +131,7 @@ namespace Player
             var body = B.Add<Rigidbody>(go);
             body.useGravity = false;
             B.Add<SphereCollider>(go).isTrigger = true;
+            B.Add<MeshRenderer>(go);
             switch (id % 3)
             {
                 case 0:
@@ -181,6 +182,8 @@ namespace Player
                 case MagicType.Breath:
                     item = B.Add<Breath>(go);
                     B.Set(bullet, "particleCollison", true);
+                    B.Set(particle, "playOnAwake", false);
+                    Reach(B.Add<BoxCollider>(particle.gameObject), Config.Instance.heroBreathRange);
                     break;
                 case MagicType.WaterSpells:
                     item = B.Add<WaterSpell>(go);
@@ -209,6 +212,17 @@ namespace Player
             if (type != MagicType.WaterSpells) B.Set(item, "particleSystem", particle);
             if (type != MagicType.FireMeteors) B.Set(item, "audioSource", B.Add<AudioSource>(go));
             return item;
+        }
+
+        /// <summary>
+        /// A breath's particle reach: a box `length` long straight ahead, Config.heroBreathWidth wide, 2 high; disabled, so it is
+        /// only the particles' shape for OnParticleCollision and raises no trigger events.
+        /// </summary>
+        static void Reach(BoxCollider box, float length)
+        {
+            box.enabled = false;
+            box.center = new Vector3(0f, 0f, length * 0.5f);
+            box.size = new Vector3(Config.Instance.heroBreathWidth, 2f, length);
         }
 
         static void Trigger(GameObject go, float radius)
@@ -312,6 +326,7 @@ namespace Player
                     var skill = (Breath)Magic(MagicType.Breath, false);
                     skill.transform.SetParent(go.transform, false);
                     B.Set(pet, "skill", skill);
+                    Reach(skill.GetComponentInChildren<BoxCollider>(true), 30f);  // scaled by Skill_Range / 30 in Init
                     break;
                 default: pet = B.Add<Dryad>(go); break;
             }

@@ -54,7 +54,7 @@ namespace Player
             B.Set(items, "adButton", B.Button("ItemAdButton", items.transform));
             B.Set(items, "useButton", B.Button("ItemUseButton", items.transform));
 
-            var guide = B.Add<GuidePopup>("GuidePopup", view.transform);
+            var guide = B.Add<GuidePopup>("GuidePopup", view.transform, false);
             var guides = new GameObject[4];
             for (int i = 0; i < guides.Length; i++)
             {

@@ -232,7 +232,7 @@ namespace Player
             button.gameObject.SetActive(false);
             var popup = B.Add<AdAlertPopup>(button.gameObject);
             button.onClick.AddListener(popup.OnDown);
-            B.Set(popup, "messageText", button.GetComponentInChildren<Text>());
+            B.Set(popup, "messageText", button.GetComponentInChildren<Text>(true));
             return popup;
         }
     }

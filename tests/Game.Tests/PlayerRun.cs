@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace Game.Tests
 {
@@ -49,6 +51,31 @@ namespace Game.Tests
         public static string FromStage(int stage, string commands, int gold = 0, string dataDir = null)
         {
             return Run($"type StageLevelInputField {stage}\ntype GoldInputField {gold}\nclick StartButton\nwait 1\n" + commands, "Cheat", dataDir);
+        }
+    }
+
+    /// <summary>Reads the screens that the Player's `show` printed.</summary>
+    static class Shows
+    {
+        public static string[] Of(string output)
+        {
+            return output.Replace("\r", "").Split("> show\n").Skip(1)
+                .Select(s => s.IndexOf("\n> ") < 0 ? s : s.Substring(0, s.IndexOf("\n> "))).ToArray();
+        }
+
+        public static string[] Open(string screen) { return Names(screen, "  open: "); }
+
+        public static string[] Clickable(string screen) { return Names(screen, "  clickable: "); }
+
+        public static int Count(string output, string text) { return output.Split(text).Length - 1; }
+
+        /// <summary>The number after `label: ` on a screen.</summary>
+        public static int Number(string screen, string label) { return int.Parse(Regex.Match(screen, Regex.Escape(label) + @": (\d+)").Groups[1].Value); }
+
+        static string[] Names(string screen, string prefix)
+        {
+            var line = screen.Split('\n').First(l => l.StartsWith(prefix));
+            return line.Substring(prefix.Length).Split(", ");
         }
     }
 }

@@ -44,7 +44,7 @@ namespace Project.Model
                 else if ((stageLevel % 10) == 0)
                 {
                     PlayerPrefs.SetString("random_stage_level_list", "");
-                    number = 50 + (stageLevel % 50);
+                    number = 50 + (stageLevel - 1) % 50 + 1;
                 }
             }
             return string.Format("Stage_{0}", number);

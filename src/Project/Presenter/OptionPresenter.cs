@@ -41,6 +41,7 @@ namespace Project.Presenter {
         }
 
         public void Retry() {
+            Time.timeScale = 1;
             SceneManager.LoadScene("GamePlay");
         }
     }

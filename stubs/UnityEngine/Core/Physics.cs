@@ -196,6 +196,13 @@ namespace UnityEngine
             if (rb != null && rb.go != self.go) Engine.SendTrigger(rb.go, message, other);
         }
 
+        // The enabled colliders of active objects that meet `reach` (enabled or not), by the same test as the trigger pairs.
+        internal static List<Collider> Overlapping(Collider reach)
+        {
+            reach.Box(out var min, out var max);
+            return Colliders().FindAll(c => { c.Box(out var cmin, out var cmax); return c != reach && !Apart(min, max, cmin, cmax) && Overlap(reach, c); });
+        }
+
         static bool Apart(Vector3 amin, Vector3 amax, Vector3 bmin, Vector3 bmax)
         {
             return amax.x < bmin.x || bmax.x < amin.x || amax.y < bmin.y || bmax.y < amin.y || amax.z < bmin.z || bmax.z < amin.z;

@@ -118,6 +118,9 @@ namespace UnityEngine
     }
 
     // Plays for its duration (each particle living startLifetime after emission stops), looping or not; nothing is drawn.
+    // With collision messages: the particles' reach is the bounds of a collider on this object (the placeholder may keep it
+    // disabled, then it is only the particles' shape); each frame while emitting, every enabled collider of another active
+    // object that overlaps it is sent to this object's scripts as OnParticleCollision(that collider's object).
     public sealed class ParticleSystem : MonoBehaviour
     {
         [SerializeField] float duration = 5f;
@@ -152,6 +155,10 @@ namespace UnityEngine
         void Update()
         {
             if (state == State.Stopped) return;
+            var reach = GetComponent<Collider>();
+            if (state == State.Playing && reach != null)
+                foreach (var other in Physics.Overlapping(reach))
+                    if (other.go != go) SendMessage("OnParticleCollision", other.go, SendMessageOptions.DontRequireReceiver);
             clock += Time.deltaTime;
             if (state == State.Playing && clock >= duration)
             {

@@ -1,0 +1,24 @@
+namespace Game.Tests
+{
+    /// <summary>Enemy kinds and obstacles, each on the stage that holds it (see the Player's stage prefabs).</summary>
+    public class EnemyTests
+    {
+        /// <param name="stage">4 Dash, 5 Clone, 7 Shield, 8 Spikes, 9 Cogwheel on rails; each with two plain monsters.</param>
+        /// <param name="enemies">All enemies the victory counts: a clone splits into three when killed.</param>
+        [Theory]
+        [InlineData(4, 3)]
+        [InlineData(5, 6)]
+        [InlineData(7, 3)]
+        [InlineData(8, 2)]
+        [InlineData(9, 2)]
+        public void J15_StageOfEachEnemyKindOrObstacleIsWon(int stage, int enemies)
+        {
+            var guide = stage == 9 ? "click GuideSubmitButton\n" : "";
+            var output = PlayerRun.FromStage(stage, guide + "click StartButton\nwait 8\nshow\n");
+            var shown = Shows.Of(output)[0];
+            Assert.Contains("VictoryPopup/StageLevelText: 关卡 " + stage, shown);
+            Assert.Contains("VictoryPopup/EnemyText: " + enemies, shown);
+            Assert.DoesNotContain("Exception", output);
+        }
+    }
+}
