@@ -22,9 +22,9 @@ namespace Game.Tests
         [Fact]
         public void J4_BreathAtFullPowerClearsTheBossStage()
         {
-            // Breath cooldown raised to level 3 (150 gold, then one ad): full power after 5 s.
+            // Breath cooldown raised to level 3 (150 gold, then one ad): full power after 5 s, while the hero keeps away from the boss.
             var output = PlayerRun.FromStage(BossStage, "click GuideSubmitButton\nclick Tab1\nwait 1\nclick CooldownUp\nwait 1\nclick CooldownUp\nwait 1\nclick Tab0\nwait 1\n"
-                + "click StartButton\nwait 4.5\nshow\nwait 0.6\nshow\nkey Space\nshow\nwait 1\nshow\n", gold: 150);
+                + "click StartButton\nkey S 2\nwait 2.5\nshow\nwait 0.7\nshow\nkey W 0.5\nkey Space\nshow\nwait 1.5\nshow\n", gold: 150);
             var screens = Shows.Of(output);
             Assert.DoesNotContain("BreathButton", Shows.Clickable(screens[0]));
             Assert.Contains("BreathButton", Shows.Clickable(screens[1]));

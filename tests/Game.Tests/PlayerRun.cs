@@ -54,7 +54,7 @@ namespace Game.Tests
         }
     }
 
-    /// <summary>Reads the screens that the Player's `show` printed.</summary>
+    /// <summary>Reads the Player's printout: the screens `show` printed, their open and clickable names, counts of a log line.</summary>
     static class Shows
     {
         public static string[] Of(string output)

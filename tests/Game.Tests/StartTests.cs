@@ -82,6 +82,4 @@ namespace Game.Tests
             Assert.Equal(2, Shows.Count(output, "CloneDragon(Clone) (Project.Model.Pets.CloneDragon)"));
         }
     }
-
-    /// <summary>Reads the Player's printout: the screens `show` printed, their open and clickable names, counts of a log line.</summary>
 }
