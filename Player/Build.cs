@@ -4,6 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using Project.UI;
 
 namespace Player
 {
@@ -100,6 +101,43 @@ namespace Player
             var go = Obj("Main Camera");
             go.tag = "MainCamera";
             return go.AddComponent<Camera>();
+        }
+
+        /// <summary>The five upgrade tabs, Tab0 (battle, or back in the Upgrade scene) to Tab4 (magic), each wired to UpgradeToggle.OnDown, with the stage locks over them.</summary>
+        public static UpgradeToggleGroup Tabs(Transform parent, string[] labels)
+        {
+            var group = Add<UpgradeToggleGroup>("UpgradeToggleGroup", parent);
+            var toggles = new UpgradeToggle[labels.Length];
+            for (int i = 0; i < labels.Length; i++)
+            {
+                var button = Button("Tab" + i, group.transform);
+                button.GetComponentInChildren<Text>().text = labels[i];
+                var toggle = toggles[i] = Add<UpgradeToggle>(button.gameObject);
+                button.onClick.AddListener(toggle.OnDown);
+                Set(toggle, "selectedStateObj", Text("Selected", button.transform, "selected").gameObject);
+                var badge = Text("Badge", button.transform, "!");
+                Add<UpdateViewer>(badge.gameObject);
+                Set(toggle, "updateImage", badge.gameObject);
+            }
+            Set(group, "toggles", toggles);
+            var locks = Add<UnlockCtrl>("TabLocks", group.transform);
+            locks.toggle1 = Text("Lock1", locks.transform, "Skill locked").gameObject;
+            locks.toggle2 = Text("Lock2", locks.transform, "Dragon locked").gameObject;
+            locks.toggle3 = Text("Lock3", locks.transform, "Pet locked").gameObject;
+            locks.toggle4 = Text("Lock4", locks.transform, "Magic locked").gameObject;
+            Set(group, "unlockLayout", locks);
+            return group;
+        }
+
+        /// <summary>The ad alert popup: a button wired to AdAlertPopup.OnDown, with its message text.</summary>
+        public static AdAlertPopup AdAlert(Transform parent, bool active)
+        {
+            var button = Button("AdAlertPopup", parent);
+            button.gameObject.SetActive(active);
+            var popup = Add<AdAlertPopup>(button.gameObject);
+            button.onClick.AddListener(popup.OnDown);
+            Set(popup, "messageText", Text("MessageText", button.transform));
+            return popup;
         }
     }
 }

@@ -24,7 +24,7 @@ namespace Player
             var canvas = B.Canvas().transform;
             var gold = GoldViewer(canvas);
             var pad = Pad(canvas);
-            var alert = AdAlert(canvas, false);
+            var alert = B.AdAlert(canvas, false);
             var start = StartView(canvas, gold, alert, out var toggles);
             var battle = BattleView(canvas, gold, pad);
             var option = OptionView(canvas, pad);
@@ -64,7 +64,7 @@ namespace Player
             B.Set(guide, "guides", guides);
             B.Set(guide, "submitButton", B.Button("GuideSubmitButton", guide.transform));
 
-            toggles = UpgradeToggles(panel.transform);
+            toggles = B.Tabs(panel.transform, new[] { "Battle", "Skill", "Dragon", "Pet", "Magic" });
             B.Set(view, "goldViewer", gold);
             B.Set(view, "startPanel", panel);
             B.Set(view, "itemPanel", items);
@@ -74,32 +74,6 @@ namespace Player
             return view;
         }
 
-        /// <summary>The five upgrade tabs, Tab0 (battle) to Tab4 (magic), each wired to UpgradeToggle.OnDown, with the stage locks over them.</summary>
-        static UpgradeToggleGroup UpgradeToggles(Transform parent)
-        {
-            var group = B.Add<UpgradeToggleGroup>("UpgradeToggleGroup", parent);
-            string[] labels = { "Battle", "Skill", "Dragon", "Pet", "Magic" };
-            var toggles = new UpgradeToggle[labels.Length];
-            for (int i = 0; i < labels.Length; i++)
-            {
-                var button = B.Button("Tab" + i, group.transform);
-                button.GetComponentInChildren<Text>().text = labels[i];
-                var toggle = toggles[i] = B.Add<UpgradeToggle>(button.gameObject);
-                button.onClick.AddListener(toggle.OnDown);
-                B.Set(toggle, "selectedStateObj", B.Text("Selected", button.transform, "selected").gameObject);
-                var badge = B.Text("Badge", button.transform, "!");
-                B.Add<UpdateViewer>(badge.gameObject);
-                B.Set(toggle, "updateImage", badge.gameObject);
-            }
-            B.Set(group, "toggles", toggles);
-            var locks = B.Add<UnlockCtrl>("TabLocks", group.transform);
-            locks.toggle1 = B.Text("Lock1", locks.transform, "Skill locked").gameObject;
-            locks.toggle2 = B.Text("Lock2", locks.transform, "Dragon locked").gameObject;
-            locks.toggle3 = B.Text("Lock3", locks.transform, "Pet locked").gameObject;
-            locks.toggle4 = B.Text("Lock4", locks.transform, "Magic locked").gameObject;
-            B.Set(group, "unlockLayout", locks);
-            return group;
-        }
 
         static GoldViewer GoldViewer(Transform parent)
         {
@@ -111,15 +85,6 @@ namespace Player
             return viewer;
         }
 
-        static AdAlertPopup AdAlert(Transform parent, bool active)
-        {
-            var button = B.Button("AdAlertPopup", parent);
-            button.gameObject.SetActive(active);
-            var popup = B.Add<AdAlertPopup>(button.gameObject);
-            button.onClick.AddListener(popup.OnDown);
-            B.Set(popup, "messageText", B.Text("MessageText", button.transform));
-            return popup;
-        }
 
         static HeroDirectionPad Pad(Transform canvas)
         {

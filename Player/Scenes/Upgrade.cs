@@ -21,13 +21,13 @@ namespace Player
             var templates = B.Obj("Templates", null, false).transform;
 
             var gold = GoldViewer(canvas);
-            var tabs = Tabs(canvas);
+            var tabs = B.Tabs(canvas, TabLabels);
             var heroViewer = HeroViewer();
             var petViewer = PetViewer(canvas);
             var buy = BuyButtons(canvas);
             var reward = B.Button("RewardButton", canvas);
             reward.GetComponentInChildren<Text>().text = "+500";
-            var alert = AdAlert(canvas);
+            var alert = B.AdAlert(canvas, false);
 
             var skill = B.Add<UpgradeSkillPresenter>("UpgradeSkillPresenter");
             Bind(skill, gold, tabs, heroViewer);
@@ -82,30 +82,6 @@ namespace Player
             return viewer;
         }
 
-        /// <summary>Tab0 (back to GamePlay) to Tab4, each wired to UpgradeToggle.OnDown, with the stage locks over them.</summary>
-        static UpgradeToggleGroup Tabs(Transform canvas)
-        {
-            var go = B.Obj("Tabs", canvas);
-            var toggles = new UpgradeToggle[TabLabels.Length];
-            for (var i = 0; i < toggles.Length; i++)
-            {
-                var button = B.Button("Tab" + i, go.transform);
-                button.GetComponentInChildren<Text>().text = TabLabels[i];
-                var toggle = toggles[i] = B.Add<UpgradeToggle>(button.gameObject);
-                button.onClick.AddListener(toggle.OnDown);
-                B.Set(toggle, "selectedStateObj", B.Text("Selected", button.transform, "selected").gameObject);
-                B.Set(toggle, "updateImage", B.Text("Badge", button.transform, "!").gameObject);
-            }
-            var locks = B.Add<UnlockCtrl>("TabLocks", go.transform);
-            locks.toggle1 = B.Text("Lock1", locks.transform, "Skill locked").gameObject;
-            locks.toggle2 = B.Text("Lock2", locks.transform, "Dragon locked").gameObject;
-            locks.toggle3 = B.Text("Lock3", locks.transform, "Pet locked").gameObject;
-            locks.toggle4 = B.Text("Lock4", locks.transform, "Magic locked").gameObject;
-            var group = B.Add<UpgradeToggleGroup>(go);
-            B.Set(group, "toggles", toggles);
-            B.Set(group, "unlockLayout", locks);
-            return group;
-        }
 
         static UpgradeHeroViewer HeroViewer()
         {
@@ -226,15 +202,6 @@ namespace Player
             B.Set(pet, "petUpgradeButton", upgrade);
         }
 
-        static AdAlertPopup AdAlert(Transform canvas)
-        {
-            var button = B.Button("AdAlertPopup", canvas);
-            button.gameObject.SetActive(false);
-            var popup = B.Add<AdAlertPopup>(button.gameObject);
-            button.onClick.AddListener(popup.OnDown);
-            B.Set(popup, "messageText", button.GetComponentInChildren<Text>(true));
-            return popup;
-        }
     }
 
     /// <summary>Names the buttons a selection group clones on its Awake by index, as the Player clicks them by name.</summary>
