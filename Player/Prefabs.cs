@@ -128,6 +128,7 @@ namespace Player
         static Bullet Bullet(int id)
         {
             var go = B.Obj("Bullet_" + id);
+            go.layer = LayerMask.NameToLayer("Ignore Raycast");
             var body = B.Add<Rigidbody>(go);
             body.useGravity = false;
             B.Add<SphereCollider>(go).isTrigger = true;

@@ -25,7 +25,7 @@ namespace Player
         }
     }
 
-    /// <summary>Runs the commands of the Player: wait, click, key, drag, type, show, quit.</summary>
+    /// <summary>Runs the commands of the Player: wait, click, key, drag, type, tap, pause, show, quit.</summary>
     public static class Runner
     {
         const float FrameTime = 1f / 60f;
@@ -66,6 +66,8 @@ namespace Player
                     case "key": Key(arg, parts.Length > 2 ? Seconds(parts[2], 0f) : 0f); break;
                     case "drag": Drag(Seconds(arg, 0f), Seconds(parts.ElementAtOrDefault(2), 0f), Seconds(parts.ElementAtOrDefault(3), 0f)); break;
                     case "type": Type(arg, parts.Length > 2 ? line.Substring(line.IndexOf(arg, parts[0].Length) + arg.Length).Trim() : ""); break;
+                    case "tap": EngineHost.Tap(new Vector2(Seconds(arg, 0f), Seconds(parts.ElementAtOrDefault(2), 0f))); Frame(); break;
+                    case "pause": EngineHost.Pause(true); EngineHost.Pause(false); Frame(); break;
                     case "show": Console.Write(Show()); break;
                     case "quit": Done = true; break;
                     default: Console.WriteLine("error: unknown command " + parts[0]); break;

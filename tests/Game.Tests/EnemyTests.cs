@@ -1,3 +1,7 @@
+using Project.Model;
+using Project.Model.Enemies;
+using UnityEngine;
+
 namespace Game.Tests
 {
     /// <summary>Enemy kinds and obstacles, each on the stage that holds it (see the Player's stage prefabs).</summary>
@@ -19,6 +23,35 @@ namespace Game.Tests
             Assert.Contains("VictoryPopup/StageLevelText: 关卡 " + stage, shown);
             Assert.Contains("VictoryPopup/EnemyText: " + enemies, shown);
             Assert.DoesNotContain("Exception", output);
+        }
+    }
+
+    /// <summary>J15 in this process: on the Player's stage 40 the Dash monster is level 2 and outlives many shots; the hero's bullets must not block its sight line.</summary>
+    [Collection("Engine")]
+    public class DashMonsterTests
+    {
+        [Fact]
+        public void J15_DashMonsterTelegraphsItsDashAtTheHeroThatShootsIt()
+        {
+            SdkRig.Begin();
+            DashMonster dash = null;
+            bool telegraphed = false, underFire = false;
+            SdkRig.Log(() =>
+            {
+                Player.Runner.Start("Cheat");
+                foreach (var command in new[] { "type StageLevelInputField 40", "type GoldInputField 0", "click StartButton", "wait 1", "click StartButton" })
+                    Player.Runner.Do(command);
+                dash = Object.FindObjectOfType<DashMonster>();
+                for (int i = 0; i < 180 && dash != null && !telegraphed; i++)
+                {
+                    SdkRig.Frames(1);
+                    underFire |= Object.FindObjectsOfType<Bullet>().Length > 0;
+                    telegraphed = dash != null && dash.transform.Find("DashRange").gameObject.activeSelf;
+                }
+            });
+
+            Assert.True(underFire);
+            Assert.True(telegraphed);
         }
     }
 }

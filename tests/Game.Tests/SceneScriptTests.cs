@@ -45,9 +45,11 @@ namespace Game.Tests
             swapper.gameObject.SetActive(true);
 
             New("Spark");
+            New("Flame");
             var demo = New("Demo", false);
             demo.transform.position = new Vector3(1f, 2f, 3f);
-            demo.AddComponent<Demo>().effects = new[] { GameObject.Find("Spark") };
+            demo.AddComponent<Demo>().effects = new[] { GameObject.Find("Spark"), GameObject.Find("Flame") };
+            New("Umeng").AddComponent<UmengAndroidLifeCycleCallBack>();
             demo.SetActive(true);
 
             var target = New("Target");
@@ -85,6 +87,13 @@ namespace Game.Tests
             Assert.False(behind.Visible);
             Assert.True(wheel.GetComponent<Rigidbody>().angularVelocity.x < 0f);
             Assert.InRange(timer.GetTime(), 0.45f, 0.51f);
+
+            Player.Runner.Do("tap 1030 50"); // Swapper's button, top right, below Demo's toolbar
+            Player.Runner.Do("tap 700 10"); // the second of Demo's two toolbar cells
+            var log = SdkRig.Log(() => Player.Runner.Do("pause"));
+            Assert.Equal(new[] { false, true, false }, System.Array.ConvertAll(characters, c => c.activeSelf));
+            Assert.Equal(new Vector3(1f, 2f, 3f), GameObject.Find("Flame(Clone)").transform.position);
+            Assert.True(log.IndexOf("[Umeng] onPause") >= 0 && log.IndexOf("[Umeng] onPause") < log.IndexOf("[Umeng] onResume"));
 
             EngineHost.LoadScene("Cheat");
             Assert.True(kept != null);

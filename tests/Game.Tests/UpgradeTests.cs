@@ -106,13 +106,13 @@ namespace Game.Tests
         [Fact]
         public void J13_TabsSwitchPanelsRewardAddsGoldAndTab0GoesBack()
         {
-            var shown = Shows.Of(PlayerRun.Run("wait 1\nclick Tab1\nwait 1\nclick RewardButton\nwait 1\nshow\nclick Tab3\nwait 0.5\nshow\nclick Tab0\nwait 0.5\nshow\n"));
+            var shown = Shows.Of(PlayerRun.FromStage(9, "click Tab1\nwait 1\nclick RewardButton\nwait 1\nshow\nclick Tab3\nwait 0.5\nshow\nclick Tab0\nwait 0.5\nshow\n", 300));
             Assert.Contains("GoldViewer/Gold: 800", shown[0]);
             Assert.Contains("WeaponPanel", Shows.Open(shown[0]));
             Assert.Contains("PetPanel", Shows.Open(shown[1]));
             Assert.DoesNotContain("WeaponPanel", Shows.Open(shown[1]));
             Assert.DoesNotContain("RewardButton", Shows.Clickable(shown[1]));
-            Assert.Contains("StartPanel/StageLevelText: 第1关", shown[2]);
+            Assert.Contains("StartPanel/StageLevelText: 第9关", shown[2]);
             Assert.Contains("GoldViewer/GoldText: 800", shown[2]);
         }
     }

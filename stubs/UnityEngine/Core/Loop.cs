@@ -22,6 +22,10 @@ namespace UnityEngine
         public static bool QuitRequested { get; internal set; }
         public static void SetKey(KeyCode key, bool held) { Input.SetKey(key, held); }
         public static void SetMouse(bool held, Vector3 position) { Input.SetMouse(held, position); }
+        // The app goes to the background (true) or comes back (false): OnApplicationPause to every awoken behaviour.
+        public static void Pause(bool paused) { Engine.Pause(paused); }
+        // A tap at a GUI point (y from the top), pressed in the next frame's OnGUI.
+        public static void Tap(Vector2 point) { GUI.tap = point; }
     }
 
     public static class Time
@@ -84,7 +88,7 @@ namespace UnityEngine
         static void Wake(MonoBehaviour mb)
         {
             if (mb.destroyed || !mb.go.activeInHierarchy) return;
-            if (!mb.awoken) { mb.awoken = true; Send(mb, "Awake"); }
+            if (!mb.awoken) { mb.awoken = true; Send(mb, "Awake"); Send(mb, "OnApplicationPause", false, typeof(bool)); }
             if (mb.en && !mb.enableSent && !mb.destroyed && mb.go.activeInHierarchy) { mb.enableSent = true; Send(mb, "OnEnable"); }
         }
 
@@ -198,6 +202,11 @@ namespace UnityEngine
         static void SendAll(GameObject go, string name, object arg, Type argType)
         {
             foreach (var c in go.components.ToArray()) if (c is MonoBehaviour mb && !mb.destroyed) Send(mb, name, arg, argType);
+        }
+
+        internal static void Pause(bool paused)
+        {
+            foreach (var mb in behaviours.ToArray()) if (!mb.destroyed && mb.awoken) Send(mb, "OnApplicationPause", paused, typeof(bool));
         }
 
         static bool Ready(MonoBehaviour mb) { return !mb.destroyed && mb.awoken && mb.en && mb.go.activeInHierarchy; }
@@ -315,6 +324,8 @@ namespace UnityEngine
                     foreach (var c in go.components.ToArray()) if (c is NavMeshAgent agent && agent.en) agent.Step();
             Phase("LateUpdate");
             Visibility();
+            Phase("OnGUI");
+            GUI.tap = null;
             StepCoroutines(true);
             foreach (var d in destroyQueue.ToArray())
                 if (d.at <= Time.time) { destroyQueue.Remove(d); DestroyNow(d.obj); }

@@ -255,15 +255,31 @@ namespace UnityEngine
 
     public sealed class Sprite : Object { }
 
-    // Immediate-mode GUI: nothing is drawn and nothing is ever pressed.
+    // Immediate-mode GUI: nothing is drawn; the host's tap presses the first control whose rect holds it.
     public static class GUI
     {
-        public static bool Button(Rect position, Texture image) { return false; }
+        internal static Vector2? tap;
+
+        public static bool Button(Rect position, Texture image)
+        {
+            if (!(tap is Vector2 p) || p.x < position.x || p.y < position.y || p.x >= position.x + position.width || p.y >= position.y + position.height) return false;
+            tap = null;
+            return true;
+        }
     }
 
     public static class GUILayout
     {
-        public static int Toolbar(int selected, string[] texts) { return selected; }
+        // One line of the default skin's button.
+        const float LineHeight = 21f;
+
+        // The cells in one row at the top, stretched across the screen's width.
+        public static int Toolbar(int selected, string[] texts)
+        {
+            float width = (float)Screen.width / texts.Length;
+            for (int i = 0; i < texts.Length; i++) if (GUI.Button(new Rect(i * width, 0f, width, LineHeight), null)) selected = i;
+            return selected;
+        }
     }
 
     public static class Gizmos
