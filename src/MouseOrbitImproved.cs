@@ -57,7 +57,7 @@ public class MouseOrbitImproved : MonoBehaviour {
 			{
 				// The shortened value is stored back into distance and stays until scrolling
 				// changes it.
-				distance -=  hit.distance;
+				distance = hit.distance;
 			}
 			Vector3 negDistance = new Vector3(0.0f, 0.0f, -distance);
 			Vector3 position = rotation * negDistance + target.position;

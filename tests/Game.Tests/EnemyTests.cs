@@ -52,6 +52,33 @@ namespace Game.Tests
 
             Assert.True(underFire);
             Assert.True(telegraphed);
+
+            // A freeze (the Dryad's skill) as the dash sets off holds the monster where it stands; once it melts it chases and telegraphs again.
+            Object.FindObjectOfType<HeroController>().SetState<Project.Model.HeroStates.DeadState>(); // the hero holds fire
+            Vector3 held = Vector3.zero;
+            float moved = 0f;
+            SdkRig.Log(() =>
+            {
+                while (telegraphed)
+                {
+                    SdkRig.Frames(1);
+                    telegraphed = dash.transform.Find("DashRange").gameObject.activeSelf;
+                }
+                held = dash.transform.position;
+                dash.Freeze(1.5f);
+                for (int i = 0; i < 85; i++)
+                {
+                    SdkRig.Frames(1);
+                    moved = Mathf.Max(moved, Vector3.Distance(held, dash.transform.position));
+                }
+                for (int i = 0; i < 60 && !telegraphed; i++)
+                {
+                    SdkRig.Frames(1);
+                    telegraphed = dash.transform.Find("DashRange").gameObject.activeSelf;
+                }
+            });
+            Assert.True(moved < 0.1f);
+            Assert.True(telegraphed);
         }
     }
 }

@@ -16,6 +16,9 @@ namespace Game.Tests
             Assert.Contains("PetPanel/Cat_Lv_2: Cat ability Lv2", shown);
             Assert.Contains("PetPanel/PetLevel_2: *", shown);
             Assert.Contains("PetAd/Text: 0/2", shown);
+            // the panel is drawn again once the ad has rewarded, not while it plays
+            var playing = output.Substring(output.IndexOf("ShowRV Pet"), output.IndexOf("rewarded Pet") - output.IndexOf("ShowRV Pet"));
+            Assert.DoesNotContain("impression:Pet", playing);
         }
 
         [Fact]

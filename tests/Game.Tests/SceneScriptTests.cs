@@ -56,6 +56,11 @@ namespace Game.Tests
             target.transform.position = new Vector3(3f, 0f, 0f);
             var orbit = New("Orbit").AddComponent<MouseOrbitImproved>();
             orbit.target = target.transform;
+            var far = New("Far");
+            far.transform.position = new Vector3(20f, 0f, 0f);
+            var blocked = New("Blocked").AddComponent<MouseOrbitImproved>();
+            (blocked.target, blocked.transform.position) = (far.transform, new Vector3(20f, 0f, -5f));
+            New("Wall").AddComponent<BoxCollider>().transform.position = new Vector3(20f, 0f, -2f); // its near face 1.5 from Far
 
             var seen = Visible("Seen", 10f);
             var behind = Visible("Behind", -10f);
@@ -83,6 +88,7 @@ namespace Game.Tests
             Assert.Equal(new[] { true, false, false }, System.Array.ConvertAll(characters, c => c.activeSelf));
             Assert.Equal(new Vector3(1f, 2f, 3f), GameObject.Find("Spark(Clone)").transform.position);
             Assert.True(Vector3.Distance(new Vector3(3f, 0f, -5f), orbit.transform.position) < 0.01f);
+            Assert.True(Vector3.Distance(new Vector3(20f, 0f, -1.5f), blocked.transform.position) < 0.01f);
             Assert.True(seen.Visible);
             Assert.False(behind.Visible);
             Assert.True(wheel.GetComponent<Rigidbody>().angularVelocity.x < 0f);

@@ -95,6 +95,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void MagicsAllOwnedHideTheRewardAndCanStillBePicked()
+        {
+            var commands = "click Tab4\nwait 1\nclick Magic_1\nclick BuyGold\nclick Magic_2\nclick BuyAd\nwait 1\nclick BuyAd\nwait 1\nclick BuyAd\n"
+                + "click Magic_3\nclick BuyStage\nclick Magic_4\nclick BuyGold\nclick Tab0\nwait 1\nclick Tab4\nwait 1\nshow\nclick Magic_1\nshow\n";
+            var shown = Shows.Of(PlayerRun.FromStage(24, commands, gold: 900));
+            Assert.Contains("Magic_4/Check: in use", shown[0]);
+            Assert.DoesNotContain("RewardButton", Shows.Clickable(shown[0]));
+            Assert.Contains("Magic_1/Check: in use", shown[1]);
+        }
+
+        [Fact]
         public void MagicStageNotReachedKeepsItLocked()
         {
             var shown = Shows.Of(PlayerRun.FromStage(16, "click Tab4\nwait 1\nclick Magic_3\nclick BuyStage\nwait 0.5\nshow\n"))[0];

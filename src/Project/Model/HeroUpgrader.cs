@@ -516,7 +516,7 @@ namespace Project.Model
         /// <returns></returns>
         public bool HasMagicAll()
         {
-            return this.GetPurchaseMagicIds().Count == Constant.DRAGON_AMOUNT;
+            return this.GetPurchaseMagicIds().Count == Chart.GetMagicAmount();
         }
         /// <summary>
         /// 업그레이드 가능한 브레스가 있는지 확인합니다
@@ -557,6 +557,7 @@ namespace Project.Model
             if (cost <= gold)
             {
                 Database.SetGold(gold - cost);
+                onGoldChanged(Database.GetGold());
                 Database.AddPurchaseMagic(id);
                 this.UseMagic(id);
 
@@ -806,7 +807,6 @@ namespace Project.Model
 
                 onEnd();
             }, null, true);
-            onEnd();
         }
         private void UpgradePet(int id, int level)
         {

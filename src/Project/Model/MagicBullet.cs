@@ -93,7 +93,7 @@ namespace Project.Model
         void Update()
         {
             this.enemies = this.enemies.FindAll(x => x != null && x.gameObject.activeSelf);
-            this.enemies = this.enemies.OrderBy(x => Vector3.Distance(this.hero.transform.position, x.transform.position)).ToList();
+            this.enemies = this.enemies.Distinct().OrderBy(x => Vector3.Distance(this.hero.transform.position, x.transform.position)).ToList();
 
             int count = Mathf.Min(this.enemies.Count, this.attackAmount);
             for(int i = 0; i < count; ++i)

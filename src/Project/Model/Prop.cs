@@ -7,7 +7,7 @@ namespace Project.Model
         [SerializeField] Material alphaMaterial;
 
         MeshRenderer[] renderers;
-        Material material;
+        Material[] materials;
 
         public void UseAlpha(bool use)
         {
@@ -17,14 +17,17 @@ namespace Project.Model
             }
             else
             {
-                SetMaterials(material);
+                for (int i = 0; i < renderers.Length; i++)
+                {
+                    renderers[i].material = materials[i];
+                }
             }
         }
 
         private void Awake()
         {
             renderers = GetComponentsInChildren<MeshRenderer>();
-            material = renderers[0].material;
+            materials = System.Array.ConvertAll(renderers, x => x.material);
         }
 
         void SetMaterials(Material material)

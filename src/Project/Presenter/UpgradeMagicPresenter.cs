@@ -66,6 +66,15 @@ namespace Project.Presenter {
 
             if (heroUpgrader.HasMagicAll()) {
                 upgradeBuyButtonGroup.SetButtonVisibleAll(false);
+
+                upgradeSelectionButtonGroup.SelectButton(heroUpgrader.UseBreathId);
+                upgradeSelectionButtonGroup.CheckButton(heroUpgrader.UseBreathId);
+                upgradeSelectionButtonGroup.onSelect = (index) => {
+                    upgradeSelectionButtonGroup.SelectButton(index);
+                    heroViewer.PlayBreath(index);
+                    heroUpgrader.UseMagic(index);
+                    upgradeSelectionButtonGroup.CheckButton(index);
+                };
             }
             else {
                 upgradeBuyButtonGroup.SetButtonVisibleAll(false);

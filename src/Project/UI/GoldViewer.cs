@@ -40,15 +40,14 @@ namespace Project.UI
 
         public void AddGold(int gold, Vector3 position)
         {
-            addGold = gold;
-
             if (5 <= addGoldCount)
             {
-                SetGold(int.Parse(goldText.text) + addGold);
+                SetGold(int.Parse(goldText.text) + gold);
                 return;
             }
 
             addGoldCount += 1;
+            addGold += gold;
 
             Image newGoldImage = null;
 
@@ -75,6 +74,7 @@ namespace Project.UI
             sequence.OnComplete(() =>
             {
                 addGoldCount -= 1;
+                addGold -= gold;
                 newGoldImage.gameObject.SetActive(false);
 
                 goldImages.Add(newGoldImage);
@@ -91,7 +91,7 @@ namespace Project.UI
 
         public void ReGold(int gold)
         {
-            SetGold(gold - (addGoldCount * addGold));
+            SetGold(gold - addGold);
         }
 
         private float CalculateScaleWithCanvas()

@@ -96,7 +96,7 @@ namespace Project.UI
                     {
                         onInput?.Invoke(GetDirection(startDownPoint, ConvertScreenPointToAnchorPosition(touch.position)));
                     }
-                    else if (touch.phase == TouchPhase.Ended)
+                    else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
                     {
                         SetVisible(false);
 

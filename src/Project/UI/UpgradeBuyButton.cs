@@ -33,7 +33,7 @@ namespace Project.UI
 		#region パブリックメソッド
 		public void SetCost(int mode, int cost)
 		{
-			this.costText.text = "";
+			this.costText.text = cost.ToString();
 			this.stageText.text = "";
 			this.iconImage.gameObject.SetActive(mode < 2);
 			if (mode == 0)

@@ -75,6 +75,10 @@ namespace Project.Model.Bullets
 
                 StartCoroutine(ExplosionRoutine(transform.position, attackRange));
             }
+            else
+            {
+                DoDestroy();
+            }
 
             ShowHitEffect();
         }

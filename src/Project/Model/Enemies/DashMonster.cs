@@ -80,7 +80,11 @@ namespace Project.Model.Enemies
         }
         protected override IEnumerator FreezeRoutine(float duration)
         {
-            SetRangeVisible(false);
+            StopDash();
+            if (stateType == EnemyState.Dash)
+            {
+                stateType = EnemyState.Chase;
+            }
 
             return base.FreezeRoutine(duration);
         }

@@ -32,5 +32,13 @@ namespace Project.Model.Magics
         {
             particleSystem.transform.position =  transform.position;
         }
+
+        void OnDestroy()
+        {
+            if (particleSystem)
+            {
+                Destroy(particleSystem.gameObject);
+            }
+        }
     }
 }

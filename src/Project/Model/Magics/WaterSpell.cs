@@ -37,6 +37,14 @@ namespace Project.Model.Magics
             particle.transform.position = pivot.position;
         }
 
+        void OnDestroy()
+        {
+            if (particle)
+            {
+                Destroy(particle.gameObject);
+            }
+        }
+
         IEnumerator StopRoutine()
         {
             float max = 0.2f;

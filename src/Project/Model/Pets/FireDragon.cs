@@ -159,7 +159,7 @@ namespace Project.Model.Pets
             this.transform.LookAt(enemy.transform.position);
             PlayAnimation("Skill_Attack", 2f, 0);
             yield return new WaitForSeconds(0.2f);
-            PlayAnimation("Skill_Attack", 2f, 0.3f);
+            PlayAnimation("Skill_Attack", 2f, 0.3f, true);
             SetAnimationSpeed(0f);
             skill.Play();
             float duration = skillDuration;
