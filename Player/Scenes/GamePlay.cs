@@ -74,7 +74,6 @@ namespace Player
             return view;
         }
 
-
         static GoldViewer GoldViewer(Transform parent)
         {
             var viewer = B.Add<GoldViewer>("GoldViewer", parent);
@@ -84,7 +83,6 @@ namespace Player
             B.Set(viewer, "goldImage", B.Add<Image>(image));
             return viewer;
         }
-
 
         static HeroDirectionPad Pad(Transform canvas)
         {

@@ -82,7 +82,6 @@ namespace Player
             return viewer;
         }
 
-
         static UpgradeHeroViewer HeroViewer()
         {
             var viewer = B.Add<UpgradeHeroViewer>("HeroViewer");
@@ -201,7 +200,6 @@ namespace Player
             B.Set(upgrade, "installNameText", B.Text("Name", install.transform));
             B.Set(pet, "petUpgradeButton", upgrade);
         }
-
     }
 
     /// <summary>Names the buttons a selection group clones on its Awake by index, as the Player clicks them by name.</summary>

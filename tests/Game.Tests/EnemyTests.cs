@@ -36,6 +36,7 @@ namespace Game.Tests
             SdkRig.Begin();
             DashMonster dash = null;
             bool telegraphed = false, underFire = false;
+            bool Telegraphing() => dash != null && dash.transform.Find("DashRange").gameObject.activeSelf;
             SdkRig.Log(() =>
             {
                 Player.Runner.Start("Cheat");
@@ -46,7 +47,7 @@ namespace Game.Tests
                 {
                     SdkRig.Frames(1);
                     underFire |= Object.FindObjectsOfType<Bullet>().Length > 0;
-                    telegraphed = dash != null && dash.transform.Find("DashRange").gameObject.activeSelf;
+                    telegraphed = Telegraphing();
                 }
             });
 
@@ -62,7 +63,7 @@ namespace Game.Tests
                 while (telegraphed)
                 {
                     SdkRig.Frames(1);
-                    telegraphed = dash.transform.Find("DashRange").gameObject.activeSelf;
+                    telegraphed = Telegraphing();
                 }
                 held = dash.transform.position;
                 dash.Freeze(1.5f);
@@ -74,7 +75,7 @@ namespace Game.Tests
                 for (int i = 0; i < 60 && !telegraphed; i++)
                 {
                     SdkRig.Frames(1);
-                    telegraphed = dash.transform.Find("DashRange").gameObject.activeSelf;
+                    telegraphed = Telegraphing();
                 }
             });
             Assert.True(moved < 0.1f);

@@ -17,7 +17,8 @@ namespace Game.Tests
             Assert.Contains("PetPanel/PetLevel_2: *", shown);
             Assert.Contains("PetAd/Text: 0/2", shown);
             // the panel is drawn again once the ad has rewarded, not while it plays
-            var playing = output.Substring(output.IndexOf("ShowRV Pet"), output.IndexOf("rewarded Pet") - output.IndexOf("ShowRV Pet"));
+            int shownAt = output.IndexOf("ShowRV Pet");
+            var playing = output.Substring(shownAt, output.IndexOf("rewarded Pet") - shownAt);
             Assert.DoesNotContain("impression:Pet", playing);
         }
 
