@@ -9,7 +9,7 @@ namespace Project.MapEditor
         [SerializeField] private int level = 1;
         [SerializeField] private Vector2 size = Vector2.one;
 
-        public new EnemyType GetType()
+        public EnemyType GetEnemyType()
         {
             return type;
         }

@@ -7,7 +7,7 @@ namespace Project.MapEditor
     {
         [SerializeField] private ObstacleType type = ObstacleType.None;
 
-        public new ObstacleType GetType()
+        public ObstacleType GetObstacleType()
         {
             return type;
         }

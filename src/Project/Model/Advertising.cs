@@ -72,9 +72,9 @@ namespace Project.Model
         /// <param name="onReward"></param>
         public void ShowSkillUpgradeAd(Action onReward)
         {
-            bool ready = SDK.Instance.Video(AReward.ADStructure((_a, _b) =>
+            bool ready = SDK.Instance.Video(AReward.ADStructure((success, value) =>
             {
-                if (_a)
+                if (success)
                 {
                     onReward();
                 }

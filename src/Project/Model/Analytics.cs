@@ -72,8 +72,8 @@ namespace Project.Model {
             SelviTix.Analytics.FirebaseLogEvent (string.Format ("{0}_Stage_{1}_Pet_{2}_Level_{3}_Coin", adsChartGroup, stageLevel, id, petLevel));
         }
 
-        public void Magic_Reward (int stageLevel, int petLevel) {
-            SelviTix.Analytics.FirebaseLogEvent (string.Format ("{0}_Stage_{1}_Magic_{2}_Reward", adsChartGroup, stageLevel, petLevel));
+        public void Magic_Reward (int stageLevel, int id) {
+            SelviTix.Analytics.FirebaseLogEvent (string.Format ("{0}_Stage_{1}_Magic_{2}_Reward", adsChartGroup, stageLevel, id));
         }
 
         public void Magic_Coin (int stageLevel, int id) {

@@ -104,9 +104,9 @@ namespace Project.Model
         {
             Time.timeScale = 0f;
 
-            SDK.Instance.Video(AReward.ADStructure((_a, _b) =>
+            SDK.Instance.Video(AReward.ADStructure((success, value) =>
             {
-                if (_a)
+                if (success)
                 {
                     Analytics.Instance.Stage_Continue(Level.GetCurrentStageLevel());
                     BattleCount += 1;
@@ -223,16 +223,16 @@ namespace Project.Model
         private void TakeReward(Vector3 position)
         {
             var probability = UnityEngine.Random.Range(0f, 1f);
-            var flax = false;
+            var dropsReward = false;
 
             if (Level.GetCurrentStageLevel() <= 30)
-                flax = probability < 0.25f;
+                dropsReward = probability < 0.25f;
             else if (31 <= Level.GetCurrentStageLevel() && Level.GetCurrentStageLevel() <= 50)
-                flax = probability < 0.20f;
+                dropsReward = probability < 0.20f;
             else
-                flax = probability < 0.15f;
+                dropsReward = probability < 0.15f;
 
-            if (flax)
+            if (dropsReward)
             {
                 int reward = FinanceHelper.Instance.GetRewardAtStageLevel(Level.GetCurrentStageLevel());
                 rewardCount += reward;

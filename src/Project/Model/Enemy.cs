@@ -23,7 +23,7 @@ namespace Project.Model
         private float moveSpeed;
         private bool isDead;
 
-        public bool Attackedabled { get { return bodyCollider.enabled && 0 < healthPoint; } }
+        public bool Attackable { get { return bodyCollider.enabled && 0 < healthPoint; } }
         public Bounds Bounds { get { return bodyCollider.bounds; } }
 
         public abstract void Init(bool forceChase);
@@ -33,7 +33,7 @@ namespace Project.Model
         public abstract void ApplyAttack(int point);
         public abstract void Freeze(float duration);
 
-        public new EnemyType GetType()
+        public EnemyType GetEnemyType()
         {
             return type;
         }

@@ -67,7 +67,7 @@ namespace Project.Model
         public Enemy DetectNearEnemy()
         {
             // 필드에서 공격가능한 적들 수집
-            Enemy[] enemies = EnemyManager.GetEnemies().ToArray().Where(x => x.Attackedabled == true).OrderBy(x => Vector3.Distance(transform.position, x.transform.position)).ToArray();
+            Enemy[] enemies = EnemyManager.GetEnemies().ToArray().Where(x => x.Attackable == true).OrderBy(x => Vector3.Distance(transform.position, x.transform.position)).ToArray();
             if (0 < enemies.Length) return enemies.First();
             return null;
         }
@@ -137,8 +137,8 @@ namespace Project.Model
         public void Move(Vector3 direction, bool lookAt)
         {
             // 캐릭터 애니메이션
-            float dir = Vector3.Distance(Vector2.zero, direction);
-            dragon.SetAnimationSpeed(dir);
+            float speedRate = Vector3.Distance(Vector2.zero, direction);
+            dragon.SetAnimationSpeed(speedRate);
 
             // 캐릭터 이동
             agent.Move(direction * config.heroMoveSpeed * Time.deltaTime);
@@ -153,7 +153,7 @@ namespace Project.Model
 
         public bool Attack()
         {
-            Enemy[] enemies = EnemyManager.GetEnemies().ToArray().Where(x => x.Attackedabled == true && Vector3.Distance(transform.position, x.transform.position) <= config.heroAttackRange).OrderBy(x => Vector3.Distance(transform.position, x.transform.position)).ToArray();
+            Enemy[] enemies = EnemyManager.GetEnemies().ToArray().Where(x => x.Attackable == true && Vector3.Distance(transform.position, x.transform.position) <= config.heroAttackRange).OrderBy(x => Vector3.Distance(transform.position, x.transform.position)).ToArray();
             if (0 < enemies.Length)
             {
                 Enemy enemy = enemies.First();

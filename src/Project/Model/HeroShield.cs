@@ -92,8 +92,8 @@ namespace Project.Model
                     p.y = 0f;
                     Vector3 e = enemy.transform.position;
                     e.y = 0f;
-                    float direction = Vector3.Distance(p, e);
-                    if (direction <= range) enemy.ApplyAttack(10000);
+                    float distance = Vector3.Distance(p, e);
+                    if (distance <= range) enemy.ApplyAttack(10000);
                 }
             }
         }

@@ -37,7 +37,7 @@ namespace Project.Model
             {
                 MapEditor.Obstacle editorComponent = editorComponents[i];
                 MapObstacleContent content = default(MapObstacleContent);
-                content.type = editorComponent.GetType();
+                content.type = editorComponent.GetObstacleType();
                 content.position = editorComponent.transform.position - new Vector3(0, 0.5f, 0);
                 content.rotation = editorComponent.transform.rotation.eulerAngles;
                 contents[i] = content;
@@ -58,7 +58,7 @@ namespace Project.Model
                     for (int z = 0; z < editorComponent.GetSize().y; ++z)
                     {
                         MapEnemyContent content = default(MapEnemyContent);
-                        content.type = editorComponent.GetType();
+                        content.type = editorComponent.GetEnemyType();
                         content.level = editorComponent.GetLevel();
                         content.position = editorComponent.transform.position + new Vector3(x * 2, 0, z * 2);
                         contents.Add(content);

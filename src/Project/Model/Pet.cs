@@ -99,9 +99,9 @@ namespace Project.Model
         #region AI
         protected Enemy[] DetectByDistance(Vector3 center, float distance, int amount)
         {
-            var value = EnemyManager.GetEnemies().ToArray();
+            var allEnemies = EnemyManager.GetEnemies().ToArray();
             var frustumPlanes = GeometryUtility.CalculateFrustumPlanes(cam);
-            var enemies = value.Where(x => ExistEnemy(x) &&
+            var enemies = allEnemies.Where(x => ExistEnemy(x) &&
             GeometryUtility.TestPlanesAABB(frustumPlanes, x.Bounds) &&
             Vector3.Distance(center, x.transform.position) <= distance)
             .OrderBy(x => Vector3.Distance(hero.transform.position, x.transform.position)).ToArray();
@@ -115,10 +115,10 @@ namespace Project.Model
 
         protected Enemy[] DetectByRandom(Vector3 center, float distance, int amount)
         {
-            var value = EnemyManager.GetEnemies().ToArray();
+            var allEnemies = EnemyManager.GetEnemies().ToArray();
             var frustumPlanes = GeometryUtility.CalculateFrustumPlanes(cam);
             var verifiedEnemies = new System.Collections.Generic.List<Enemy>();
-            verifiedEnemies.AddRange(value.Where(x => ExistEnemy(x) &&
+            verifiedEnemies.AddRange(allEnemies.Where(x => ExistEnemy(x) &&
             GeometryUtility.TestPlanesAABB(frustumPlanes, x.Bounds) &&
             Vector3.Distance(center, x.transform.position) <= distance).ToArray());
 
@@ -139,9 +139,9 @@ namespace Project.Model
 
         protected Enemy DetectInScreen()
         {
-            var value = EnemyManager.GetEnemies().ToArray();
+            var allEnemies = EnemyManager.GetEnemies().ToArray();
             var frustumPlanes = GeometryUtility.CalculateFrustumPlanes(cam);
-            var enemies = value.Where(x => ExistEnemy(x) &&
+            var enemies = allEnemies.Where(x => ExistEnemy(x) &&
             GeometryUtility.TestPlanesAABB(frustumPlanes, x.Bounds))
             .OrderBy(x => Vector3.Distance(transform.position, x.transform.position)).ToArray();
 
@@ -153,8 +153,8 @@ namespace Project.Model
 
         protected Enemy DetectNearEnemy()
         {
-            var value = EnemyManager.GetEnemies().ToArray();
-            var enemies = value.Where(x => x.Attackedabled)
+            var allEnemies = EnemyManager.GetEnemies().ToArray();
+            var enemies = allEnemies.Where(x => x.Attackable)
             .OrderBy(x => Vector3.Distance(transform.position, x.transform.position)).ToArray();
             if (enemies.Length != 0)
                 return enemies.First();

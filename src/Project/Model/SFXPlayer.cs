@@ -29,13 +29,13 @@ namespace Project.Model
 
         public void Play(AudioClip clip)
         {
-            PlayOnShot(clip);
+            PlayOneShot(clip);
         }
 
         public void Play(string clipName)
         {
             var Clip = Array.Find(audioClips, (x) => x.name.Equals(clipName));
-            PlayOnShot(Clip);
+            PlayOneShot(Clip);
         }
 
         void Awake()
@@ -49,13 +49,12 @@ namespace Project.Model
         {
             for (int i = 0; i < audioCooldowns.Count; i++)
             {
-                var time = Mathf.Max(audioCooldowns[i] - Time.deltaTime, 0);
-                audioCooldowns[i] = time;
+                audioCooldowns[i] = Mathf.Max(audioCooldowns[i] - Time.deltaTime, 0);
             }
             this.audioCooldowns.RemoveAll((x) => x.Equals(0));
         }
 
-        void PlayOnShot(AudioClip clip)
+        void PlayOneShot(AudioClip clip)
         {
             if (!clip) return;
             if (50 <= this.audioCooldowns.Count) return;

@@ -90,29 +90,29 @@ namespace Project.Model.Bullets
                 accuracy = 1 - accuracy / 100;
                 for (int i = 0; i < 2; i++)
                 {
-                    float _values = 1f * Random.Range(-accuracy, accuracy);
+                    float _deviation = Random.Range(-accuracy, accuracy);
                     int _direction = Random.Range(0, 2);
 
                     if (i == 0)
                     {
                         if (_direction == 0)
                         {
-                            offset = new Vector3(0, -_values, 0);
+                            offset = new Vector3(0, -_deviation, 0);
                         }
                         else
                         {
-                            offset = new Vector3(0, _values, 0);
+                            offset = new Vector3(0, _deviation, 0);
                         }
                     }
                     else
                     {
                         if (_direction == 0)
                         {
-                            offset = new Vector3(0, offset.y, -_values);
+                            offset = new Vector3(0, offset.y, -_deviation);
                         }
                         else
                         {
-                            offset = new Vector3(0, offset.y, _values);
+                            offset = new Vector3(0, offset.y, _deviation);
                         }
                     }
                 }
@@ -192,11 +192,11 @@ namespace Project.Model.Bullets
         }
         private bool Detect(Transform target, Vector3 center, float range)
         {
-            Vector3 _centerrPosition = target.position;
-            _centerrPosition.y = 0;
+            Vector3 _targetPosition = target.position;
+            _targetPosition.y = 0;
             center.y = 0;
 
-            return Vector3.Distance(_centerrPosition, center) <= range;
+            return Vector3.Distance(_targetPosition, center) <= range;
         }
     }
 }

@@ -75,13 +75,13 @@ namespace Project.Model.Enemies
         {
             Config config = Resources.Load<Config>("Config");
 
-            if (GetType() == EnemyType.Boss_Monster)
+            if (GetEnemyType() == EnemyType.Boss_Monster)
             {
                 childrenAmount = config.bossChildrenAmount;
                 spawnSpeed = config.bossSpawnSpeed;
                 spawnDelay = config.bossSpawnDelay;
             }
-            else if (GetType() == EnemyType.Strong_Boss_Monster)
+            else if (GetEnemyType() == EnemyType.Strong_Boss_Monster)
             {
                 childrenAmount = config.strongBossChildrenAmount;
                 spawnSpeed = config.strongBossSpawnSpeed;

@@ -121,17 +121,17 @@ namespace Project.Model.Enemies
             float _moveSpeed = dashRange / dashDuration;
             SetMoveSpeed(_moveSpeed);
 
-            Vector3 _forwardPosition = transform.forward;
+            Vector3 _forwardDirection = transform.forward;
             Vector3 startPosition = transform.position;
-            Vector3 endPosition = startPosition + _forwardPosition * dashRange;
+            Vector3 endPosition = startPosition + _forwardDirection * dashRange;
             float _timeCount = 0f;
 
             while (_timeCount < dashDuration)
             {
                 _timeCount = Mathf.Min(_timeCount + Time.deltaTime, dashDuration);
 
-                float _exit = _timeCount / dashDuration;
-                Vector3 _position = Vector3.Lerp(startPosition, endPosition, _exit);
+                float _progress = _timeCount / dashDuration;
+                Vector3 _position = Vector3.Lerp(startPosition, endPosition, _progress);
                 MoveTo(_position);
 
                 yield return null;
