@@ -81,14 +81,13 @@ public class Cheat : MonoBehaviour
 
             for(int i = 0; i < petInputFields.Length; ++i)
             {
-                int index = i;
                 int amount = int.Parse(petInputFields[i].text);
 
                 // A field holding 0 or less adds nothing; otherwise field i records that amount
                 // for pet index i.
                 if (amount > 0)
                 {
-                    Project.DataModel.Database.AddPurchasePet(index, amount);
+                    Project.DataModel.Database.AddPurchasePet(i, amount);
                 }
             }
 

@@ -301,8 +301,7 @@ namespace Project.DataModel
 
             if (0 < table.Count())
             {
-                var topLevel = table.ThenByDescending(x => x.Level).First().Level;
-                return topLevel;
+                return table.ThenByDescending(x => x.Level).First().Level;
             }
 
             return 0;

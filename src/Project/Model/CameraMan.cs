@@ -47,10 +47,9 @@ namespace Project.Model
 
         private RaycastHit[] RaycastAll(Vector3 startPosition, Vector3 endPosition)
         {
-            Vector3 start = startPosition;
             Vector3 direction = (endPosition - startPosition).normalized;
             float distance = Vector3.Distance(startPosition, endPosition);
-            return Physics.RaycastAll(new Ray(start, direction), distance);
+            return Physics.RaycastAll(new Ray(startPosition, direction), distance);
         }
 
         private RaycastHit[] BoxCastAll(Vector3 center)

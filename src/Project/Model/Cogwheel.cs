@@ -32,8 +32,7 @@ namespace Project.Model
                     while (time < 1)
                     {
                         time += Time.deltaTime;
-                        var position = Vector3.Lerp(startPosition, endPosition, time);
-                        this.transform.position = position;
+                        this.transform.position = Vector3.Lerp(startPosition, endPosition, time);
                         yield return null;
                     }
                     this.transform.position = endPosition;

@@ -12,9 +12,7 @@ namespace Project.Model
 
                 var prefab = Resources.Load<Enemy>("Enemies/" + path);
 
-                var position = enemyContent.position;
-
-                Object.Instantiate(prefab, position, Quaternion.identity);
+                Object.Instantiate(prefab, enemyContent.position, Quaternion.identity);
             }
         }
     }

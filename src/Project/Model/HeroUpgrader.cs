@@ -713,13 +713,11 @@ namespace Project.Model
         }
         public string GetPetLabel(int id)
         {
-            string petLabel = System.Enum.GetNames(typeof(PetLabel))[id];
-            return petLabel;
+            return System.Enum.GetNames(typeof(PetLabel))[id];
         }
         public int GetPetLevel(int id)
         {
-            int petLevel = Database.GetPurchasePetLevel(id);
-            return petLevel;
+            return Database.GetPurchasePetLevel(id);
         }
         public int GetPetNextLevel(int id)
         {

@@ -25,7 +25,7 @@ namespace Project.Model
             {
                 GameObject prefab = Resources.Load<GameObject>("Props/" + editorObject.name);
                 GameObject instance = Instantiate(prefab, editorObject.transform, false);
-                instance.transform.localPosition = Vector3.zero + new Vector3(0f, 0.5f, 0f);
+                instance.transform.localPosition = new Vector3(0f, 0.5f, 0f);
             }
         }
 

@@ -37,9 +37,9 @@ namespace Project.Scene {
 		#region プライベートメソッド
 		private void Start()
         {
-			var heroUpdater = new Project.Model.HeroUpgrader();
+			var heroUpgrader = new Project.Model.HeroUpgrader();
 			
-			this.upgradeHeroViewer.SetDragon(heroUpdater.UseDragonId);
+			this.upgradeHeroViewer.SetDragon(heroUpgrader.UseDragonId);
 
 			this.upgradeToggleGroup.onSelect = (index) =>
 			{
@@ -57,9 +57,9 @@ namespace Project.Scene {
 				{
 					case 1:
 						this.upgradeSkillPresenter.SetVisible(true);
-						this.upgradeSkillPresenter.Init(heroUpdater);
-						this.rewardButton.gameObject.SetActive(!heroUpdater.HasSkillAll());
-						if(!(heroUpdater.HasSkillAll()))
+						this.upgradeSkillPresenter.Init(heroUpgrader);
+						this.rewardButton.gameObject.SetActive(!heroUpgrader.HasSkillAll());
+						if(!(heroUpgrader.HasSkillAll()))
 						{
 							string designEvent = "Coin";
 							JoypacAnalyticsManager.DesignEvent(JoypacLogType.JoypacSdk,
@@ -73,10 +73,10 @@ namespace Project.Scene {
 
 					case 2:
 						this.upgradeDragonPresenter.SetVisible(true);
-						this.upgradeDragonPresenter.Init(heroUpdater);
-						this.rewardButton.gameObject.SetActive(!heroUpdater.HasDragonAll());
+						this.upgradeDragonPresenter.Init(heroUpgrader);
+						this.rewardButton.gameObject.SetActive(!heroUpgrader.HasDragonAll());
 
-						if (!(heroUpdater.HasDragonAll()))
+						if (!(heroUpgrader.HasDragonAll()))
 						{
 							string designEvent = "Coin";
 							JoypacAnalyticsManager.DesignEvent(JoypacLogType.JoypacSdk,
@@ -90,16 +90,16 @@ namespace Project.Scene {
 
 					case 3:
 						this.upgradePetPresenter.SetVisible(true);
-						this.upgradePetPresenter.Init(heroUpdater);
+						this.upgradePetPresenter.Init(heroUpgrader);
 						this.rewardButton.gameObject.SetActive(false);
 						break;
 
 					case 4:
 						this.upgradeBreathPresenter.SetVisible(true);
-						this.upgradeBreathPresenter.Init(heroUpdater);
-						this.rewardButton.gameObject.SetActive(!heroUpdater.HasMagicAll());
+						this.upgradeBreathPresenter.Init(heroUpgrader);
+						this.rewardButton.gameObject.SetActive(!heroUpgrader.HasMagicAll());
 
-						if (!(heroUpdater.HasMagicAll()))
+						if (!(heroUpgrader.HasMagicAll()))
 						{
 							string designEvent = "Coin";
 							JoypacAnalyticsManager.DesignEvent(JoypacLogType.JoypacSdk,
@@ -117,7 +117,7 @@ namespace Project.Scene {
 
 
 			this.upgradeToggleGroup.Select(Intent.selectedUpgradeId);
-			this.SetRewardButton(heroUpdater);
+			this.SetRewardButton(heroUpgrader);
 
 
 			Advertising.Instance.onRewardAdFailed = () =>

@@ -86,7 +86,7 @@ namespace Project.UI
             // authored size. A layout size of zero would be read again on every call.
             if (baseMainImageSize == Vector2.zero)
             {
-                baseMainImageSize = new Vector2(mainImage.rectTransform.sizeDelta.x, mainImage.rectTransform.sizeDelta.y);
+                baseMainImageSize = mainImage.rectTransform.sizeDelta;
             }
             // The smaller ratio is chosen so the whole texture fits the box. For example, a
             // 300x200 box and a 600x300 texture give 0.5 and 0.667, so a scale of 0.5 shows the

@@ -62,8 +62,8 @@ namespace Project.UI
                 goldImages.RemoveAt(0);
             }
 
-            Vector2 convertSize = new Vector2(Screen.width, Screen.height) * scaleWithCanvas * 0.5f;
-            Vector2 screenPosition = (Vector2)position * scaleWithCanvas - ((Vector2)rectRransform.localPosition + convertSize);
+            Vector2 halfCanvasSize = new Vector2(Screen.width, Screen.height) * scaleWithCanvas * 0.5f;
+            Vector2 screenPosition = (Vector2)position * scaleWithCanvas - ((Vector2)rectRransform.localPosition + halfCanvasSize);
             newGoldImage.rectTransform.localPosition = screenPosition;
             newGoldImage.rectTransform.localScale = Vector3.one * 0.2f;
 

@@ -40,11 +40,11 @@ namespace Project.UI
         {
             if (!isShow)
             {
-                layoutObj.gameObject.SetActive(false);
+                layoutObj.SetActive(false);
                 return;
             }
 
-            layoutObj.gameObject.SetActive(visible);
+            layoutObj.SetActive(visible);
         }
 
         private void Awake()
@@ -53,8 +53,8 @@ namespace Project.UI
             pointImageSizeXHalf = directionPointImage.rectTransform.rect.size.x * 0.5f;
 
             var canvasScaler = GetComponentInParent<CanvasScaler>();
-            float device = Screen.height / canvasScaler.referenceResolution.y;
-            Vector2 canvasSize = new Vector2(Screen.width / device, canvasScaler.referenceResolution.y);
+            float scaleFactor = Screen.height / canvasScaler.referenceResolution.y;
+            Vector2 canvasSize = new Vector2(Screen.width / scaleFactor, canvasScaler.referenceResolution.y);
             minCanvasPosition = canvasSize * -0.5f;
             maxCanvasPosition = minCanvasPosition + canvasSize;
 
@@ -150,8 +150,7 @@ namespace Project.UI
                 SetPosition(startDownPoint);
             }
 
-            Vector2 from = normalizedValue - Vector2.zero;
-            float degree = Mathf.Atan2(from.y, from.x) * Mathf.Rad2Deg;
+            float degree = Mathf.Atan2(normalizedValue.y, normalizedValue.x) * Mathf.Rad2Deg;
             degree = (degree + 360f) % 360f;
             directionImage.transform.localRotation = Quaternion.Euler(0, 0, degree - 90);
             float curveScale = distanceCurve.Evaluate(magnitude / maxAxisRange);

@@ -27,7 +27,7 @@ namespace Project.UI
 
         public void SetPower(float power)
         {
-            float rate = power / 1f;
+            float rate = power;
 
             fillImage.fillAmount = rate;
 

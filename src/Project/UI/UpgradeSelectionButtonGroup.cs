@@ -43,8 +43,7 @@ namespace Project.UI
 		{
 			for(var i = 0; i < indexs.Length; i++)
 			{
-				int index = indexs[i];
-				UnlockButton(index);
+				UnlockButton(indexs[i]);
 			}
 		}
 		public void UnlockButton(int index)

@@ -72,11 +72,11 @@ namespace Project.UI
 				this.onContinueButtonClick();
 			});
 
-			string designEventStart = string.Format("{0}", Project.Model.Level.GetCurrentStageLevel());
+			string levelName = string.Format("{0}", Project.Model.Level.GetCurrentStageLevel());
 			JoypacAnalyticsManager.DesignEvent(JoypacLogType.JoypacSdk,
 																"Basic",
 																"success",
-																designEventStart,
+																levelName,
 																false,
 																"");
 

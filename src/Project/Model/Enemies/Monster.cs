@@ -44,9 +44,7 @@ namespace Project.Model.Enemies
         }
         public override void ApplyAttack(int point)
         {
-            int _healthPoint = RemoveHealthPoint(point);
-
-            if (_healthPoint == 0)
+            if (RemoveHealthPoint(point) == 0)
             {
                 Dead(true);
             }
