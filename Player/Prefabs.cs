@@ -475,7 +475,7 @@ namespace Player
             B.Set(popup, "rewardText", B.Text("RewardText", popup.transform));
             var native = B.Obj("NativeAd", popup.transform);
             popup.Native = B.Add<NativeAd>(native);
-            B.Add<navdioControl>(native);
+            B.Add<nativeControl>(native);
             var widget = B.Add<GANativeAdWidget>(native);
             B.Set(widget, "iconImage", B.Add<RawImage>("IconImage", native.transform));
             B.Set(widget, "mainImage", B.Add<RawImage>("MainImage", native.transform));

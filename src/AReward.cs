@@ -50,14 +50,14 @@ public class AReward : MonoBehaviour
     /// 获取奖励广告数据
     /// </summary>
     /// <returns></returns>
-    public static ADData ADStructure(System.Action<bool, int> S = null, ADtype T = ADtype.Vides, int V = 0)
+    public static ADData ADStructure(System.Action<bool, int> successCallback = null, ADtype adType = ADtype.Vides, int operValue = 0)
     {
         // Every argument has a default, so ADStructure() with no arguments gives a Vides request
         // with no callback and an OperValue of 0.
         ADData data = new ADData();
-        data.adtype = T;
-        data.SuccesscCallback = S;
-        data.OperValue = V;
+        data.adtype = adType;
+        data.SuccesscCallback = successCallback;
+        data.OperValue = operValue;
         return data;
 
     }

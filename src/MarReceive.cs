@@ -14,7 +14,7 @@ public class MarReceive : MonoBehaviour
 {
     public bool isLogin;
 
-    //android发送给Unity类型
+    //Unity发送给android类型
     public class SendAndroid
     {
         /**
@@ -152,7 +152,7 @@ public class MarReceive : MonoBehaviour
     PayListener payListener;
     GiftListener giftListener;
 
-    QueryGameDataListener QueryGameDataListener;
+    QueryGameDataListener queryGameDataListener;
     /**
      * 获取自身名柄
      * */
@@ -198,9 +198,9 @@ public class MarReceive : MonoBehaviour
     /**
     * 初始化游戏资源
     * */
-    public void initQueryGameDataListener(QueryGameDataListener QueryGameDataListener)
+    public void initQueryGameDataListener(QueryGameDataListener queryGameDataListener)
     {
-        this.QueryGameDataListener = QueryGameDataListener;
+        this.queryGameDataListener = queryGameDataListener;
     }
 
     private void Awake()
@@ -319,7 +319,7 @@ public class MarReceive : MonoBehaviour
                     {
                         // The whole msg string is handed over unparsed; its format is up to the
                         // QueryGameDataListener.
-                        QueryGameDataListener.onResourceResult(msg);
+                        queryGameDataListener.onResourceResult(msg);
                     }
                 }
                 break;

@@ -101,8 +101,8 @@ public class SDK : ADListener
 
         // Contact is off for two of the channel codes and on for all others, while OpenGame is on
         // for one code only.
-        Contact = (AndroidHonor.Honornumber == AndroidHonor.XIAOMI || AndroidHonor.Honornumber == AndroidHonor.HUAWEI) ? false : true;
-        OpenGame = AndroidHonor.Honornumber == AndroidHonor.OPPO ? true : false;
+        Contact = !(AndroidHonor.Honornumber == AndroidHonor.XIAOMI || AndroidHonor.Honornumber == AndroidHonor.HUAWEI);
+        OpenGame = AndroidHonor.Honornumber == AndroidHonor.OPPO;
         /*联运设置*/
         openGame.Instance.SwitchOpenGame(OpenGame);
         Contanct.Instance.SwitchContanct(Contact);
@@ -207,24 +207,24 @@ public class SDK : ADListener
     /// <summary>
     /// 视频广告
     /// </summary>
-    /// <param name="R"></param>
-    public bool Video(AReward.ADData R)
+    /// <param name="request"></param>
+    public bool Video(AReward.ADData request)
     {
         if (isdebug)
         {
             print("------------------------------------------------------------------------->Vides");
             // The debug path queues the request and answers it at once: with video set to Finish,
             // RewardVideo receives "1" and the callback gets true.
-            RewardCallback.Enqueue(R);
+            RewardCallback.Enqueue(request);
             RewardVideo(((int)video).ToString());
-            return video == Video_.Finish ? true : false;
+            return video == Video_.Finish;
         }
 
         if (marReceive.getVideoFlag())
         {
             // Queued before the ad is requested so that RewardVideo can find it when the result
             // arrives.
-            RewardCallback.Enqueue(R);
+            RewardCallback.Enqueue(request);
             marReceive.ShowReward();
             return true;
         }
@@ -339,8 +339,8 @@ public class SDK : ADListener
         }
         // Dequeue throws if no request is pending, so every result must follow a Video call; any
         // code other than "1", including "0", reports false.
-        var R = RewardCallback.Dequeue();
-        R.SuccesscCallback?.Invoke(code == "1" ? true : false, R.OperValue);
+        var request = RewardCallback.Dequeue();
+        request.SuccesscCallback?.Invoke(code == "1", request.OperValue);
     }
     /// <summary>
     /// Holds the current channel code and the known codes as strings; Honornumber is static, so

@@ -3,7 +3,6 @@
  * string to the Unity console, tagged with the provider name.
  */
 using UnityEngine;
-using SelviTix;
 
 namespace SelviTix
 {

@@ -23,7 +23,7 @@ namespace Game.Tests
                 banner.AddComponent<bannerControl>();
                 banner.SetActive(false);
                 var native = new GameObject("Native");
-                native.AddComponent<navdioControl>();
+                native.AddComponent<nativeControl>();
                 native.SetActive(false);
                 new GameObject("Inter").AddComponent<InsterControl>();
                 SdkRig.Frames(60);

@@ -46,7 +46,7 @@ namespace SelviTix.UI
                 // 2160-pixel screen gives 0.5, so a 2000-pixel safe area becomes 1000 units.
                 ratio = GetComponentInParent<Canvas>().GetComponent<RectTransform>().sizeDelta.y / Screen.height;
             }
-            else if (Screen.orientation == ScreenOrientation.Portrait || Screen.orientation == ScreenOrientation.Portrait || Screen.orientation == ScreenOrientation.PortraitUpsideDown)
+            else if (Screen.orientation == ScreenOrientation.Portrait || Screen.orientation == ScreenOrientation.PortraitUpsideDown)
             {
                 ratio = GetComponentInParent<Canvas>().GetComponent<RectTransform>().sizeDelta.x / Screen.width;
             }

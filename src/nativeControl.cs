@@ -3,7 +3,7 @@
  */
 using UnityEngine;
 
-public class navdioControl : MonoBehaviour
+public class nativeControl : MonoBehaviour
 {
     private void OnEnable()
     {
