@@ -47,18 +47,6 @@ namespace Player
             throw new MissingMemberException(target.GetType().Name, field);
         }
 
-        public static T Get<T>(object target, string field)
-        {
-            for (var t = target.GetType(); t != null; t = t.BaseType)
-            {
-                var f = t.GetField(field, Flags);
-                if (f != null) return (T)f.GetValue(target);
-                var p = t.GetProperty(field, Flags);
-                if (p != null && p.CanRead) return (T)p.GetValue(target);
-            }
-            throw new MissingMemberException(target.GetType().Name, field);
-        }
-
         public static Button Button(string name, Transform parent, UnityAction onClick = null)
         {
             var go = Obj(name, parent);

@@ -18,13 +18,13 @@ namespace Player
     {
         public const string VictoryPopup = "Popups/VictoryPopup";
         public const string DefeatPopup = "Popups/DefeatPopup";
-        const int StageCount = 100, DragonCount = 16, PetLevels = 10, EnemyLevels = 3, GroundCount = 4;
+        const int StageCount = 100, PetLevels = 10, EnemyLevels = 3, GroundCount = 4;
         static readonly Vector3 HeroMark = new Vector3(7.5f, 0f, 0f);
 
         public static void Register()
         {
             EngineHost.RegisterPrefab("Hero", Hero);
-            for (int id = 0; id < DragonCount; id++)
+            for (int id = 0; id < Constant.DRAGON_AMOUNT; id++)
             {
                 int dragon = id;
                 EngineHost.RegisterPrefab("Dragons/Dragon_" + id, () => Dragon(dragon).gameObject);
@@ -49,8 +49,7 @@ namespace Player
             EngineHost.RegisterPrefab("Obstacles/" + ObstacleType.Cogwheel_Rail, () => Obstacle<CogwheelRail>("Cogwheel_Rail", 0f).gameObject);
             foreach (MagicType type in Enum.GetValues(typeof(MagicType)))
             {
-                var t = type;
-                EngineHost.RegisterPrefab("Magics/" + type, () => Magic(t, false).gameObject);
+                EngineHost.RegisterPrefab("Magics/" + type, () => Magic(type, false).gameObject);
             }
             foreach (PetLabel label in Enum.GetValues(typeof(PetLabel)))
                 for (int level = 1; level <= PetLevels; level++)
@@ -112,7 +111,7 @@ namespace Player
         /// <summary>A weapon's bullets, one per dragon id, and its three muzzles (centre, left, right).</summary>
         static void Weapon(Weapon weapon, Transform pivot)
         {
-            var bullets = new Bullet[DragonCount];
+            var bullets = new Bullet[Constant.DRAGON_AMOUNT];
             for (int id = 0; id < bullets.Length; id++) bullets[id] = Bullet(id);
             var pivots = new Transform[3];
             for (int i = 0; i < pivots.Length; i++)
