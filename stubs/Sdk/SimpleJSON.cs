@@ -19,15 +19,9 @@ namespace I2.Loc.SimpleJSON
 
         public JSONNode this[int aIndex] => Wrap(data[aIndex]);
 
-        public int Count => data.IsObject || data.IsArray ? data.Count : 0;
-
         public string Value => data.IsString ? (string)data : data.ToJson();
 
         public int AsInt => (int)double.Parse(Value, CultureInfo.InvariantCulture);
-
-        public float AsFloat => float.Parse(Value, CultureInfo.InvariantCulture);
-
-        public bool AsBool => data.IsBoolean ? (bool)data : bool.Parse(Value);
 
         public override string ToString() => data.ToJson();
 

@@ -6,15 +6,13 @@ namespace UnityEngine.AI
     public struct NavMeshHit
     {
         public Vector3 position { get; internal set; }
-        public float distance { get; internal set; }
-        public bool hit { get; internal set; }
     }
 
     public static class NavMesh
     {
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
         {
-            hit = new NavMeshHit { position = sourcePosition, distance = 0f, hit = true };
+            hit = new NavMeshHit { position = sourcePosition };
             return true;
         }
     }
@@ -34,8 +32,6 @@ namespace UnityEngine.AI
         public float stoppingDistance { get; set; }
         public bool isStopped { get; set; }
         public bool updateRotation { get; set; } = true;
-        public Vector3 velocity { get; private set; }
-        public Vector3 destination { get { return target; } set { SetDestination(value); } }
         public Vector3 nextPosition { get { return transform.position; } set { transform.position = value; } }
 
         public float remainingDistance
@@ -45,19 +41,15 @@ namespace UnityEngine.AI
 
         public bool SetDestination(Vector3 target) { this.target = target; hasPath = true; return true; }
         public void Move(Vector3 offset) { transform.position = transform.position + offset; }
-        public bool Warp(Vector3 newPosition) { transform.position = newPosition; hasPath = false; return true; }
-        public void ResetPath() { hasPath = false; }
 
         // Each frame: straight toward the destination on the ground plane at speed, stopping within stoppingDistance.
         internal void Step()
         {
-            velocity = Vector3.zero;
             float left = remainingDistance;
             if (!hasPath || isStopped || left <= stoppingDistance || left < 1e-4f) return;
             var p = transform.position;
             var dir = new Vector3((target.x - p.x) / left, 0f, (target.z - p.z) / left);
             transform.position = p + dir * Math.Min(speed * Time.deltaTime, left);
-            velocity = dir * speed;
             if (updateRotation) transform.rotation = Quaternion.LookRotation(dir, Vector3.up);
         }
     }

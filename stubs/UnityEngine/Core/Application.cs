@@ -11,7 +11,6 @@ namespace UnityEngine
     {
         // The stand-in device is an Android phone.
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static bool isEditor { get { return false; } }
         public static int targetFrameRate { get; set; } = -1;
         public static void Quit() { EngineHost.QuitRequested = true; }
 
@@ -31,7 +30,6 @@ namespace UnityEngine
     {
         public static bool isDebugBuild { get { return false; } }
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogFormat(string format, params object[] args) { Console.WriteLine(format, args); }
         public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
         public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
@@ -40,12 +38,6 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
-    }
-
     public static class SceneManager
     {
         // Loads at the end of the current frame, as the engine does on the next one.
@@ -53,11 +45,6 @@ namespace UnityEngine.SceneManagement
         {
             if (Engine.scenes.ContainsKey(sceneName)) Engine.pendingScene = sceneName;
             else Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings.");
-        }
-
-        public static Scene GetActiveScene()
-        {
-            return new Scene { name = Engine.activeScene, buildIndex = Engine.sceneOrder.IndexOf(Engine.activeScene) };
         }
     }
 }

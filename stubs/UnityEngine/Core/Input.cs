@@ -34,7 +34,6 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
         public static Vector3 mousePosition { get { return mouse; } }
         public static int touchCount { get { return mouseHeld || mouseUp ? 1 : 0; } }
-        public static Touch[] touches { get { return touchCount == 0 ? new Touch[0] : new[] { GetTouch(0) }; } }
 
         public static Touch GetTouch(int index)
         {

@@ -12,7 +12,6 @@ namespace UnityEngine
         public static void RegisterScene(string name, Action build)
         {
             Engine.scenes[name] = build;
-            if (!Engine.sceneOrder.Contains(name)) Engine.sceneOrder.Add(name);
         }
 
         public static void RegisterPrefab(string path, Func<GameObject> build) { Engine.prefabBuilders[path] = build; }
@@ -31,13 +30,9 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
         public static float unscaledTime { get; internal set; }
-        // The host's frame clock: frames are driven, not timed, so real time is the sum of the frames' unscaled steps.
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get; internal set; }
     }
 
@@ -46,7 +41,6 @@ namespace UnityEngine
     internal static class Engine
     {
         internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-        internal static readonly List<string> sceneOrder = new List<string>();
         internal static readonly Dictionary<string, Func<GameObject>> prefabBuilders = new Dictionary<string, Func<GameObject>>();
         internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
         internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
@@ -57,7 +51,7 @@ namespace UnityEngine
         internal static readonly List<(Object obj, float at)> destroyQueue = new List<(Object, float)>();
         internal static readonly List<(MonoBehaviour mb, string method, float at)> invokes = new List<(MonoBehaviour, string, float)>();
         internal static BuildMode mode;
-        internal static string activeScene = "", pendingScene;
+        internal static string pendingScene;
         static bool quitSent;
 
         #region Life
@@ -239,7 +233,7 @@ namespace UnityEngine
                 c.wait = y;
                 if (y is WaitForSeconds w) c.until = Time.time + w.seconds;
                 else if (y is Coroutine other) { if (!other.done) other.waiter = c; else c.wait = null; }
-                else if (y is IEnumerator nested && !(y is CustomYieldInstruction))
+                else if (y is IEnumerator nested)
                 {
                     var n = Run(c.owner, nested);
                     if (n.done) continue;
@@ -282,7 +276,6 @@ namespace UnityEngine
                     WaitForEndOfFrame _ => endOfFrame,
                     Coroutine _ => false,
                     WaitForSeconds _ => !endOfFrame && Time.time >= c.until,
-                    CustomYieldInstruction y => !endOfFrame && !y.keepWaiting,
                     _ => !endOfFrame,
                 };
                 if (go) Advance(c, endOfFrame);
@@ -293,7 +286,6 @@ namespace UnityEngine
         #region Loop
         internal static void Frame(float dt)
         {
-            Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.unscaledTime += dt;
             Time.time += Time.deltaTime;
@@ -369,7 +361,6 @@ namespace UnityEngine
             if (!scenes.TryGetValue(name, out var build)) throw new ArgumentException("Scene '" + name + "' is not registered.");
             foreach (var go in objects.ToArray()) if (!go.destroyed && go.tr.parentT == null && !go.ddol) DestroyNow(go);
             Compact();
-            activeScene = name;
             var before = mode;
             mode = BuildMode.Scene;
             try { build(); }
@@ -403,11 +394,10 @@ namespace UnityEngine
             prefabs.Clear();
             assets.Clear();
             mode = BuildMode.None;
-            activeScene = "";
             pendingScene = null;
             quitSent = false;
             EngineHost.QuitRequested = false;
-            Time.deltaTime = Time.unscaledDeltaTime = Time.time = Time.unscaledTime = 0f;
+            Time.deltaTime = Time.time = Time.unscaledTime = 0f;
             Time.frameCount = 0;
             Time.timeScale = 1f;
             Input.Clear();

@@ -30,10 +30,8 @@ namespace UnityEngine
         public static implicit operator bool(Object o) { return !Dead(o); }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, false, false, default, default); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent, false, false, default, default); }
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Clone(original, parent, worldPositionStays, false, default, default); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, null, true, true, position, rotation); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Clone(original, parent, true, true, position, rotation); }
 
         public static void Destroy(Object obj, float t = 0f) { if (!Dead(obj)) Engine.destroyQueue.Add((obj, Time.time + t)); }
 
@@ -173,7 +171,6 @@ namespace UnityEngine
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
         public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
     }
 

@@ -10,17 +10,7 @@ namespace UnityEngine
     {
         static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Collision" };
 
-        public int value { get; set; }
-        public static implicit operator int(LayerMask mask) { return mask.value; }
-        public static implicit operator LayerMask(int intVal) { return new LayerMask { value = intVal }; }
         public static int NameToLayer(string layerName) { return string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(names, layerName); }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (var n in layerNames) { int l = NameToLayer(n); if (l >= 0) mask |= 1 << l; }
-            return mask;
-        }
     }
 
     public struct RaycastHit
@@ -28,7 +18,6 @@ namespace UnityEngine
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
         public float distance { get; internal set; }
-        public Transform transform { get { return collider?.transform; } }
     }
 
     public class Rigidbody : Component
@@ -112,8 +101,8 @@ namespace UnityEngine
             for (int i = 0; i < 8; i++)
             {
                 var corner = go.tr.TransformPoint(center + Vector3.Scale(size, new Vector3((i & 1) - 0.5f, ((i >> 1) & 1) - 0.5f, ((i >> 2) & 1) - 0.5f)));
-                min = Physics.Min(min, corner);
-                max = Physics.Max(max, corner);
+                min = Vector3.Min(min, corner);
+                max = Vector3.Max(max, corner);
             }
         }
 
@@ -128,7 +117,7 @@ namespace UnityEngine
         internal bool Contains(Vector3 worldPoint, float radius)
         {
             var p = go.tr.InverseTransformPoint(worldPoint);
-            var q = Physics.Max(center - size * 0.5f, Physics.Min(center + size * 0.5f, p));
+            var q = Vector3.Max(center - size * 0.5f, Vector3.Min(center + size * 0.5f, p));
             return Vector3.Distance(go.tr.TransformPoint(q), worldPoint) <= radius;
         }
     }
@@ -236,8 +225,6 @@ namespace UnityEngine
         }
 
         static float At(Vector3 v, int i) { return i == 0 ? v.x : i == 1 ? v.y : v.z; }
-        internal static Vector3 Min(Vector3 a, Vector3 b) { return new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z)); }
-        internal static Vector3 Max(Vector3 a, Vector3 b) { return new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z)); }
 
         static bool Hits(int layerMask, Collider c) { return (layerMask & (1 << c.go.layer)) != 0; }
 
@@ -271,7 +258,7 @@ namespace UnityEngine
             var d = direction.normalized;
             var e = Vector3.zero;
             for (int i = 0; i < 8; i++)
-                e = Max(e, orientation * Vector3.Scale(halfExtents, new Vector3((i & 1) * 2 - 1, ((i >> 1) & 1) * 2 - 1, ((i >> 2) & 1) * 2 - 1)));
+                e = Vector3.Max(e, orientation * Vector3.Scale(halfExtents, new Vector3((i & 1) * 2 - 1, ((i >> 1) & 1) * 2 - 1, ((i >> 2) & 1) * 2 - 1)));
             var hits = new List<RaycastHit>();
             foreach (var c in Colliders())
             {
@@ -279,7 +266,7 @@ namespace UnityEngine
                 c.Box(out var min, out var max);
                 if (!Slab(center, d, min - e, max + e, out var t) || t > maxDistance) continue;
                 hits.Add(t <= 0f ? new RaycastHit { collider = c, point = Vector3.zero, distance = 0f }
-                    : new RaycastHit { collider = c, point = Max(min, Min(max, center + d * t)), distance = t });
+                    : new RaycastHit { collider = c, point = Vector3.Max(min, Vector3.Min(max, center + d * t)), distance = t });
             }
             hits.Sort((a, b) => a.distance.CompareTo(b.distance));
             return hits.ToArray();

@@ -40,14 +40,12 @@ namespace UnityEngine.EventSystems
 
     public class BaseEventData
     {
-        public BaseEventData(EventSystem eventSystem) { this.eventSystem = eventSystem; }
-        public EventSystem eventSystem { get; }
+        public BaseEventData(EventSystem eventSystem) { }
     }
 
     public class PointerEventData : BaseEventData
     {
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-        public Vector2 position { get; set; }
     }
 
     public sealed class EventSystem : UIBehaviour
@@ -62,7 +60,6 @@ namespace UnityEngine.EventSystems
         }
 
         public GameObject currentSelectedGameObject { get { return selected != null ? selected : null; } }
-        public void SetSelectedGameObject(GameObject selected) { this.selected = selected; }
 
         void OnEnable() { systems.Add(this); }
         void OnDisable() { systems.Remove(this); }

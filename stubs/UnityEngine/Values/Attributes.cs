@@ -12,22 +12,19 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class HeaderAttribute : Attribute
     {
-        public readonly string header;
-        public HeaderAttribute(string header) { this.header = header; }
+        public HeaderAttribute(string header) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class RangeAttribute : Attribute
     {
-        public readonly float min, max;
-        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+        public RangeAttribute(float min, float max) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
     public class TooltipAttribute : Attribute
     {
-        public readonly string tooltip;
-        public TooltipAttribute(string tooltip) { this.tooltip = tooltip; }
+        public TooltipAttribute(string tooltip) { }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -41,8 +38,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class AddComponentMenu : Attribute
     {
-        public readonly string componentMenu;
-        public AddComponentMenu(string menuName) { componentMenu = menuName; }
+        public AddComponentMenu(string menuName) { }
     }
 }
 
@@ -58,8 +54,6 @@ namespace UnityEngine.Events
         private UnityAction calls;
 
         public void AddListener(UnityAction call) { calls += call; }
-        public void RemoveListener(UnityAction call) { calls -= call; }
-        public void RemoveAllListeners() { calls = null; }
         public void Invoke() { calls?.Invoke(); }
     }
 
@@ -69,7 +63,6 @@ namespace UnityEngine.Events
         private UnityAction<T0> calls;
 
         public void AddListener(UnityAction<T0> call) { calls += call; }
-        public void RemoveListener(UnityAction<T0> call) { calls -= call; }
         public void RemoveAllListeners() { calls = null; }
         public void Invoke(T0 arg0) { calls?.Invoke(arg0); }
     }

@@ -57,7 +57,6 @@ namespace UnityEngine
         public Material(Material source) { shader = source.shader; color = source.color; floats = new Dictionary<int, float>(source.floats); name = source.name; }
 
         public void SetFloat(int nameID, float value) { floats[nameID] = value; }
-        public void SetFloat(string name, float value) { SetFloat(Shader.PropertyToID(name), value); }
     }
 
     public class Renderer : Component
@@ -102,19 +101,12 @@ namespace UnityEngine
         public float intensity = 1f;
     }
 
-    // Keeps the state it was told to play; there is no animation to run.
+    // There is no animation to run, so Play does nothing.
     public sealed class Animator : Behaviour
     {
         public float speed = 1f;
-        string state;
-        float stateTime;
 
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
-        {
-            if (!float.IsNegativeInfinity(normalizedTime)) stateTime = normalizedTime;
-            else if (state != stateName) stateTime = 0f;
-            state = stateName;
-        }
+        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { }
     }
 
     // Plays for its duration (each particle living startLifetime after emission stops), looping or not; nothing is drawn.
@@ -132,7 +124,6 @@ namespace UnityEngine
         State state;
         float clock;
 
-        public bool isPlaying { get { return state != State.Stopped; } }
         public bool isStopped { get { return state == State.Stopped; } }
         public MainModule main { get { return new MainModule(this); } }
 
@@ -182,9 +173,8 @@ namespace UnityEngine
         [Serializable]
         public struct MinMaxCurve
         {
-            public float constantMin, constantMax;
-            public MinMaxCurve(float constant) { constantMin = 0f; constantMax = constant; }
-            public float constant { get { return constantMax; } set { constantMax = value; } }
+            public float constantMax;
+            public MinMaxCurve(float constant) { constantMax = constant; }
             public static implicit operator MinMaxCurve(float constant) { return new MinMaxCurve(constant); }
         }
 
@@ -248,10 +238,7 @@ namespace UnityEngine
         public int height { get; protected set; }
     }
 
-    public sealed class Texture2D : Texture
-    {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-    }
+    public sealed class Texture2D : Texture { }
 
     public sealed class Sprite : Object { }
 
