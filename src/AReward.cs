@@ -39,7 +39,7 @@ public class AReward : MonoBehaviour
         /// <summary>
         /// 回调建议使用弱引用
         /// </summary>
-        public System.Action<bool, int> SuccesscCallback;
+        public System.Action<bool, int> SuccessCallback;
         /// <summary>
         /// 金币数值广告使用
         /// </summary>
@@ -56,7 +56,7 @@ public class AReward : MonoBehaviour
         // with no callback and an OperValue of 0.
         ADData data = new ADData();
         data.adtype = adType;
-        data.SuccesscCallback = successCallback;
+        data.SuccessCallback = successCallback;
         data.OperValue = operValue;
         return data;
 

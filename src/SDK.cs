@@ -340,7 +340,7 @@ public class SDK : ADListener
         // Dequeue throws if no request is pending, so every result must follow a Video call; any
         // code other than "1", including "0", reports false.
         var request = RewardCallback.Dequeue();
-        request.SuccesscCallback?.Invoke(code == "1", request.OperValue);
+        request.SuccessCallback?.Invoke(code == "1", request.OperValue);
     }
     /// <summary>
     /// Holds the current channel code and the known codes as strings; Honornumber is static, so
@@ -387,11 +387,11 @@ public class SDK : ADListener
         {
             switch (i)
             {
-                case 0: return XIAOMI;
-                case 1: return OPPO;
-                case 2: return VIVO;
-                case 3: return HUAWEI;
-                case 4: return OTHER;
+                case (int)Honor.XIAOMI: return XIAOMI;
+                case (int)Honor.OPPO: return OPPO;
+                case (int)Honor.VIVO: return VIVO;
+                case (int)Honor.HUAWEI: return HUAWEI;
+                case (int)Honor.OTHER: return OTHER;
                 default: return OPPO;
             }
         }

@@ -17,11 +17,11 @@ namespace Game.Tests
 
             int got = 0;
             var ad = AReward.ADStructure((ok, value) => got = value, AReward.ADtype.Inters, 500);
-            ad.SuccesscCallback(true, ad.OperValue);
+            ad.SuccessCallback(true, ad.OperValue);
             Assert.Equal((AReward.ADtype.Inters, 500), (ad.adtype, got));
             var plain = AReward.ADStructure();
             Assert.Equal((AReward.ADtype.Vides, 0), (plain.adtype, plain.OperValue));
-            Assert.Null(plain.SuccesscCallback);
+            Assert.Null(plain.SuccessCallback);
 
             var copy = new GarvotroAdjustAttribution(new AdjustAttribution
             {

@@ -101,13 +101,13 @@ namespace Project.DataModel
         }
 
         /*************************************
-        メソッド名    : GetAdsInterstitalStartStageLevel
+        メソッド名    : GetAdsInterstitialStartStageLevel
         概要        : インタースティシャル広告を表示し始めるステージレベルを取得する
         引数        : なし
         戻り値       : 開始レベル
         備考        : なし
         *************************************/
-        public static int GetAdsInterstitalStartStageLevel()
+        public static int GetAdsInterstitialStartStageLevel()
         {
             foreach (var startLevel in ads)
             {
@@ -118,13 +118,13 @@ namespace Project.DataModel
         }
 
         /*************************************
-        メソッド名    : GetAdsInterstitalEndStageLevel
+        メソッド名    : GetAdsInterstitialEndStageLevel
         概要        : インタースティシャル広告を表示し終わるステージレベルを取得する
         引数        : なし
         戻り値       : 終了レベル
         備考        : なし
         *************************************/
-        public static int GetAdsInterstitalEndStageLevel()
+        public static int GetAdsInterstitialEndStageLevel()
         {
             foreach (var endLevel in ads)
             {

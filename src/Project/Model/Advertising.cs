@@ -40,8 +40,8 @@ namespace Project.Model
         public void Init()
         {
             interTime = Chart.GetAdsInterstitialTime();
-            interStartStageLevel = Chart.GetAdsInterstitalStartStageLevel();
-            interEndStageLevel = Chart.GetAdsInterstitalEndStageLevel();
+            interStartStageLevel = Chart.GetAdsInterstitialStartStageLevel();
+            interEndStageLevel = Chart.GetAdsInterstitialEndStageLevel();
             interStageCount = Chart.GetAdsInterstitialStageCount();
         }
 

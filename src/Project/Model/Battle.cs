@@ -37,14 +37,14 @@ namespace Project.Model
             return rewardCount;
         }
 
-        public int GetAddtionalReward()
+        public int GetAdditionalReward()
         {
             return rewardCount * (rewardMultiple - 1);
         }
 
-        public void AddAddtionalReward()
+        public void AddAdditionalReward()
         {
-            Database.SetGold(Database.GetGold() + GetAddtionalReward());
+            Database.SetGold(Database.GetGold() + GetAdditionalReward());
         }
 
         public int GetEnemyCount()

@@ -5,7 +5,7 @@ namespace Project.Model
 {
     public abstract class Bullet : MonoBehaviour
     {
-        public Action onDestory;
+        public Action onDestroy;
 
         [SerializeField] protected float speed = 30f;
         protected int attackPoint = 1;
@@ -23,7 +23,7 @@ namespace Project.Model
         {
             // 풀에 돌려놓기
             gameObject.SetActive(false);
-            onDestory?.Invoke();
+            onDestroy?.Invoke();
         }
     }
 }

@@ -8,7 +8,7 @@ namespace Project.Model
 {
     public class Fireball : Bullet
     {
-        public Action onDestory;
+        public Action onDestroy;
 
         [HideInInspector] public Vector3 impactNormal; //used to rotate impactparticle.
         [SerializeField] private GameObject projectileParticleOrigin;

@@ -13,7 +13,7 @@ namespace Project.Model
         float speed;
 
         List<Bullet> createBullets = new List<Bullet>();
-        List<Bullet> destoryBullets = new List<Bullet>();
+        List<Bullet> destroyBullets = new List<Bullet>();
         Bullet bullet;
         bool isUsing;
 
@@ -50,7 +50,7 @@ namespace Project.Model
             {
                 var bullet = this.createBullets[i];
                 bullet.gameObject.SetActive(false);
-                this.destoryBullets.Add(bullet);
+                this.destroyBullets.Add(bullet);
             }
             this.createBullets.Clear();
         }
@@ -79,15 +79,15 @@ namespace Project.Model
             {
                 var bullet1 = CreateBullet();
                 bullet1.transform.position = bulletPivots[0].position;
-                var targetDircetion = UtilMath.AngleToDirection(UtilMath.GetAngleBetween(Vector3.zero, direction) - 10);
-                bullet1.Shoot(targetDircetion);
+                var targetDirection = UtilMath.AngleToDirection(UtilMath.GetAngleBetween(Vector3.zero, direction) - 10);
+                bullet1.Shoot(targetDirection);
                 var bullet2 = CreateBullet();
                 bullet2.transform.position = bulletPivots[0].position;
                 bullet2.Shoot(direction);
                 var bullet3 = CreateBullet();
                 bullet3.transform.position = bulletPivots[0].position;
-                var targetDircetion2 = UtilMath.AngleToDirection(UtilMath.GetAngleBetween(Vector3.zero, direction) + 10);
-                bullet3.Shoot(targetDircetion2);
+                var targetDirection2 = UtilMath.AngleToDirection(UtilMath.GetAngleBetween(Vector3.zero, direction) + 10);
+                bullet3.Shoot(targetDirection2);
             }
 
             yield return new WaitForSeconds(speed);
@@ -96,17 +96,17 @@ namespace Project.Model
 
         Bullet CreateBullet()
         {
-            var newBullet = this.destoryBullets.Find((x) => !x.gameObject.activeSelf);
+            var newBullet = this.destroyBullets.Find((x) => !x.gameObject.activeSelf);
             if (newBullet)
             {
-                destoryBullets.Remove(newBullet);
+                destroyBullets.Remove(newBullet);
                 newBullet.gameObject.SetActive(true);
             }
             else
             {
                 newBullet = Instantiate(bullet);
             }
-            newBullet.onDestory = () =>
+            newBullet.onDestroy = () =>
             {
                 OnBulletDestroy(newBullet);
             };
@@ -119,7 +119,7 @@ namespace Project.Model
         void OnBulletDestroy(Bullet bullet)
         {
             this.createBullets.Remove(bullet);
-            this.destoryBullets.Add(bullet);
+            this.destroyBullets.Add(bullet);
         }
     }
 }

@@ -57,17 +57,17 @@ namespace Project.Presenter {
             upgradeToggleGroup.SetUpdateVisible(3, heroUpgrader.HasUpgradablePets());
             upgradeToggleGroup.SetUpdateVisible(4, heroUpgrader.HasUpgradeableMagics());
             
-            weaponUpgradeWidget.SetUpgradeVisibe(heroUpgrader.HasGoldToUpgradeWeapon());
-            breathDurationUpgradeWidget.SetUpgradeVisibe(heroUpgrader.HasGoldToUpgradeBreathDuration());
-            breathCooldownUpgradeWidget.SetUpgradeVisibe(heroUpgrader.HasGoldToUpgradeBreathCooldown());
+            weaponUpgradeWidget.SetUpgradeVisible(heroUpgrader.HasGoldToUpgradeWeapon());
+            breathDurationUpgradeWidget.SetUpgradeVisible(heroUpgrader.HasGoldToUpgradeBreathDuration());
+            breathCooldownUpgradeWidget.SetUpgradeVisible(heroUpgrader.HasGoldToUpgradeBreathCooldown());
             
             heroUpgrader.onGoldChanged = gold => {
                 goldViewer.SetGold(gold);
                 upgradeToggleGroup.SetUpdateVisible(2, heroUpgrader.HasUpgradeableDragons());
 
-                weaponUpgradeWidget.SetUpgradeVisibe(heroUpgrader.HasGoldToUpgradeWeapon());
-                breathDurationUpgradeWidget.SetUpgradeVisibe(heroUpgrader.HasGoldToUpgradeBreathDuration());
-                breathCooldownUpgradeWidget.SetUpgradeVisibe(heroUpgrader.HasGoldToUpgradeBreathCooldown());
+                weaponUpgradeWidget.SetUpgradeVisible(heroUpgrader.HasGoldToUpgradeWeapon());
+                breathDurationUpgradeWidget.SetUpgradeVisible(heroUpgrader.HasGoldToUpgradeBreathDuration());
+                breathCooldownUpgradeWidget.SetUpgradeVisible(heroUpgrader.HasGoldToUpgradeBreathCooldown());
             };
         }
 

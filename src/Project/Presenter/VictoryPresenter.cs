@@ -25,7 +25,7 @@ namespace Project.Presenter {
             victoryPopup = Instantiate (victoryPopup, victoryPopupPivot, false);
 
             victoryPopup.SetStageLevel (Project.Model.Level.GetCurrentStageLevel ());
-            victoryPopup.SetDetroyEnemyCount (battle.GetEnemyAmount ());
+            victoryPopup.SetDestroyEnemyCount (battle.GetEnemyAmount ());
             victoryPopup.SetRewardCount (battle.GetRewardCount ());
 
             goldViewer.SetGold (battle.GetGold ());
@@ -34,8 +34,8 @@ namespace Project.Presenter {
                 string context = "DoubleCoin";
                 Garvotro.GarvotroSingleMonoBehaviour<JPRewardAd>.Instance.ShowRV (context, () => {
                     victoryPopup.HideRewardButton ();
-                    victoryPopup.SetRewardCount (battle.GetRewardCount () + battle.GetAddtionalReward ());
-                    battle.AddAddtionalReward ();
+                    victoryPopup.SetRewardCount (battle.GetRewardCount () + battle.GetAdditionalReward ());
+                    battle.AddAdditionalReward ();
                     goldViewer.SetGold (battle.GetGold ());
                 }, null, true);
             };

@@ -15,7 +15,7 @@ namespace Project.UI
         [SerializeField]
         private Image goldImage;
 
-        private RectTransform rectRransform;
+        private RectTransform rectTransform;
         private List<Image> goldImages = new List<Image>();
 
         private int addGoldCount;
@@ -25,7 +25,7 @@ namespace Project.UI
         private void Awake()
         {
             scaleWithCanvas = CalculateScaleWithCanvas();
-            rectRransform = GetComponent<RectTransform>();
+            rectTransform = GetComponent<RectTransform>();
         }
 
         public bool HasAddGold()
@@ -63,13 +63,13 @@ namespace Project.UI
             }
 
             Vector2 halfCanvasSize = new Vector2(Screen.width, Screen.height) * scaleWithCanvas * 0.5f;
-            Vector2 screenPosition = (Vector2)position * scaleWithCanvas - ((Vector2)rectRransform.localPosition + halfCanvasSize);
+            Vector2 screenPosition = (Vector2)position * scaleWithCanvas - ((Vector2)rectTransform.localPosition + halfCanvasSize);
             newGoldImage.rectTransform.localPosition = screenPosition;
             newGoldImage.rectTransform.localScale = Vector3.one * 0.2f;
 
             var sequence = DOTween.Sequence();
             float duration = 1f;
-            sequence.Join(newGoldImage.rectTransform.DOAnchorPos(rectRransform.anchoredPosition, duration).SetEase(Ease.InBounce));
+            sequence.Join(newGoldImage.rectTransform.DOAnchorPos(rectTransform.anchoredPosition, duration).SetEase(Ease.InBounce));
             sequence.Join(newGoldImage.rectTransform.DOScale(Vector3.one * 0.5f, duration));
             sequence.OnComplete(() =>
             {

@@ -77,7 +77,7 @@ namespace Project.UI
 			this.button.gameObject.SetActive(false);
 		}
 
-		public void SetUpgradeVisibe(bool visible)
+		public void SetUpgradeVisible(bool visible)
 		{
 			this.upgradeImage.SetActive(visible);
 		}

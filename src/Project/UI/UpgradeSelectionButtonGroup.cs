@@ -39,11 +39,11 @@ namespace Project.UI
             this.list[index].SetUpdateVisible(visible);
 		}
 
-		public void UnlockButtons(int[] indexs)
+		public void UnlockButtons(int[] indices)
 		{
-			for(var i = 0; i < indexs.Length; i++)
+			for(var i = 0; i < indices.Length; i++)
 			{
-				UnlockButton(indexs[i]);
+				UnlockButton(indices[i]);
 			}
 		}
 		public void UnlockButton(int index)

@@ -37,7 +37,7 @@ namespace Project.UI
 		{
 			this.stageLevelText.text = string.Format("关卡 {0}", level);
 		}
-		public void SetDetroyEnemyCount(int count)
+		public void SetDestroyEnemyCount(int count)
 		{
 			this.enemyText.text = string.Format("{0}", count);
 		}
